@@ -1,0 +1,10 @@
+namespace Stoercode.API
+{
+    /// <summary>
+    /// IDecrypting
+    /// </summary>
+    public interface IDecrypting
+    {
+        string DecryptIt(string stringToDecrypt, string key, string IV);
+    }
+}

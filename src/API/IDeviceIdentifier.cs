@@ -1,0 +1,7 @@
+namespace Stoercode.API
+{
+    public interface IDeviceIdentifier
+    {
+        string GetDeviceIdentifier();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stoercode.API
+{
+  public interface IMainTemplateViewModel
+  {
+    bool GetFailedFourteenDaysInARow();
+
+    bool IsFourteenDaysRule();
+  }
+}

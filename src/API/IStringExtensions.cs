@@ -1,0 +1,7 @@
+namespace Stoercode.API
+{
+  public interface IStringExtensions
+  {
+    string EnumValue(string filter);
+  }
+}

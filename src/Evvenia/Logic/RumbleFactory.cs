@@ -1,0 +1,30 @@
+using Microsoft.Maui.Devices;
+using Evvenia.API;
+using Evvenia.Logic.HelperClasses;
+
+namespace Evvenia.Logic
+{
+    public class RumbleFactory : IRumbleService
+    {
+        //Services
+        readonly IRumbleService _rumbleService = ServiceHelper.GetService<IRumbleService>();
+
+        public void RumbleError()
+        {
+            if (!DeviceInfo.Platform.Equals(DevicePlatform.WinUI))
+                _rumbleService.RumbleError();
+        }
+
+        public void RumbleSuccess()
+        {
+            if (!DeviceInfo.Platform.Equals(DevicePlatform.WinUI))
+                _rumbleService.RumbleSuccess();
+        }
+
+        public void RumbleWarning()
+        {
+            if (!DeviceInfo.Platform.Equals(DevicePlatform.WinUI))
+                _rumbleService.RumbleWarning();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Stoercode.GUI;
+[global::Microsoft.Maui.Controls.Xaml.XamlCompilation(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
+public partial class WartungsplanObjectPage : global::Microsoft.Maui.Controls.ContentPage
+{
+	
+	      
+	      private readonly WartungsplanObjectPageViewModel _viewModel;
+	      public WartungsplanObjectPage(WartungsplanObjectPageViewModel viewModel)
+    {        BindingContext = viewModel;
+        
+                _viewModel = viewModel;
+        InitializeComponent();
+        NavigationPage.SetHasNavigationBar(this, false);
+    }
+}

@@ -1,0 +1,11 @@
+using Stoercode.Helfer;
+
+namespace Stoercode.GUI;
+
+public partial class WartungsplanPage : ContentPage
+{
+	public WartungsplanPage()
+	{
+		InitializeComponent();
+	}
+}

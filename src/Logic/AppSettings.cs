@@ -1,0 +1,5 @@
+namespace Stoercode.Logic;
+
+public class AppSettings
+{
+}

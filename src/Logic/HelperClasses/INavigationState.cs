@@ -1,0 +1,7 @@
+namespace Stoercode.Logic.HelperClasses
+{
+  public interface INavigationState
+  {
+    bool IsWartungsplanOpen { get; set; }
+  }
+}

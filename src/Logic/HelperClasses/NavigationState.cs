@@ -1,0 +1,6 @@
+namespace Stoercode.Logic.HelperClasses;
+
+public class NavigationState : INavigationState
+{
+    public bool IsWartungsplanOpen { get; set; }
+}

@@ -1,0 +1,12 @@
+namespace Maui.BindableProperty.Generator.Core;
+
+public enum BindablePropertyAccessibility
+{
+    Undefined,
+    Private,
+    ProtectedAndInternal,
+    Protected,
+    Internal,
+    ProtectedOrInternal,
+    Public,
+}

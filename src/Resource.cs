@@ -1,0 +1,6 @@
+namespace Stoercode
+{
+    public class Resource : _Microsoft.Android.Resource.Designer.ResourceConstant
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Stoercode.Services;
+
+public class SecureStorageAccountStore
+{
+    public SecureStorageAccountStore()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace StoercodeTest.ServicesUnitTest
+{
+    public class AppConstantsUnitTest
+    {
+        public void AppConstantsTest()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Stoercode.API;
+ 
+namespace StoercodeTest.ServicesUnitTest
+{
+    public class EncrypterUnitTest
+	{
+		public EncrypterUnitTest()
+		{
+		}
+	}
+}
