@@ -25,7 +25,7 @@ namespace Stoercode.API
 
         Task GetDisplayAlert(string title, string message, State state, string okOrCancelButton, string customActionButtonNameOrNull);
 
-        Task GetDisplayAlert(string title, string message, State state, string customActionButtonNameOrNull);
+        Task GetDisplayAlert(string title, string message, State state = State.DEFAULT, string customActionButtonNameOrNull = null);
 
         Task OpenLink(string URI);
 

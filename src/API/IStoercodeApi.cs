@@ -126,7 +126,7 @@ namespace Stoercode.API
   {
     void StartAppInOfflineMode(string messageNoNetwork, string messageMoreThanFourteenDays,
                               string messageLessThanFourteenDays, string messageDaysLeft,
-                              Action extraMethodLessThanFourteenDays, Action extraMethodMoreThanFourteenDays);
+                              Action extraMethodLessThanFourteenDays = null, Action extraMethodMoreThanFourteenDays = null);
   }
 
   public interface IOrientationDevice

@@ -5,6 +5,7 @@
 using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
 using Stoercode.Datatypes;
 using Page = Microsoft.Maui.Controls.Page;
+using NavigationPage = Microsoft.Maui.Controls.NavigationPage;
 
 namespace Stoercode.GUI;
 

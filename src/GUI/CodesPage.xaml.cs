@@ -1,4 +1,3 @@
-using Stoercode.GUI.ViewModels;
 using Stoercode.Logic;
 
 namespace Stoercode.GUI;

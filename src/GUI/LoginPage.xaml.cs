@@ -16,7 +16,6 @@ using Color = Microsoft.Maui.Graphics.Color;
 namespace Stoercode.GUI;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-[XamlFilePath("GUI/LoginPage.xaml")]
 public partial class LoginPage : ContentPage
 {
     public LoginPage(LoginPageViewModel viewModel)

@@ -9,7 +9,6 @@ using Mopups.Services;
 using Sharpnado.Tasks;
 using Stoercode.API;
 using Stoercode.Logic.HelperClasses;
-using ViewModel;
 using static Stoercode.API.INavigator;
 
 namespace Stoercode.GUI;
@@ -247,9 +246,9 @@ public partial class PopupMenuPageViewModel : BaseViewModel
         {
             if (_connectivityService.CheckInternet())
             {
-                _appConstants.Set_RESET_UPDATE_NOTIFICATION(isResetNotification: true);
+                _appConstants.Set_RESET_UPDATE_NOTIFICATION(true);
 
-                _appConstants.Set_IS_COMMING_FROM_POPUP_MENU_AND_ASKING_FOR_UPDATE(value: true);
+                _appConstants.Set_IS_COMMING_FROM_POPUP_MENU_AND_ASKING_FOR_UPDATE(true);
                 _updateController.UpdateRoutine(false);
             }
         }
@@ -272,7 +271,7 @@ public partial class PopupMenuPageViewModel : BaseViewModel
         {
             await PopAsync();
 
-            _securityService.SetComesFromLogOut(value: false);
+            _securityService.SetComesFromLogOut(false);
 
             await _navigator.NavigateToAsync(NavigatableViewModel.Login, true);
         }

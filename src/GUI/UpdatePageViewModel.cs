@@ -155,7 +155,7 @@ public partial class UpdatePageViewModel : BaseViewModel
 
 	private void CalculateIOSSaveSpace()
 	{
-		IOSSaveSpaceTop = _iOSSaveSpaceHelper.CalculateIOSSaveSpace();
+		IOSSaveSpaceTop = _iOSSaveSpaceHelper.CalculateIOSSaveSpace(false);
 		IOSSaveSpaceBottom = _iOSSaveSpaceHelper.CalculateIOSSaveSpace(true);
 	}
     #endregion

@@ -136,60 +136,7 @@ namespace Stoercode.GUI
             {
                 try
                 {
-                    var allRows = await _databaseConnection.GetAllRowsFromSaveAsync();
-                    bool hasAktiv = allRows.Any(t =>
-    t.WpId == _wartungsplanInfo.GetWartungsplanId() &&
-    t.Schritt == ActualTask.ID &&
-    t.SortID == ActualTask.SortID &&
-    t.Aktiv);
-
-                    TestResult testresult = new TestResult();
-                    testresult.wpId = _wartungsplanInfo.GetWartungsplanId();
-                    testresult.IdTestliste = ActualTask.ID;
-                    testresult.SortId = ActualTask.SortID;
-                    testresult.name = TaskCheckText;
-                    testresult.ergebnis = "Benutzer-Fehler";
-                    testresult.behoben = false;
-
-                    foreach (var item in allRows)
-                    {
-                        if (item.WpId == _wartungsplanInfo.GetWartungsplanId() && item.Schritt == ActualTask.ID && item.SortID == ActualTask.SortID)
-                        {
-                            item.Aktiv = false;
-                            await _databaseConnection.UpdateAsync(item);
-                        }
-                    }
-                    TaskObjectPageViewModel vm = new TaskObjectPageViewModel();
-                    TestResult oldtestresult = new TestResult();
-
-                    if (hasAktiv)
-                    {
-                        foreach (var item in TestReport)
-                        {
-                            if (item.ergebnis == "Benutzer-Fehler" && item.IdTestliste == ActualTask.ID && item.SortId == ActualTask.SortID)
-                            {
-                                testresult.behoben = true;
-                            }
-                        }
-
-                        oldtestresult = new TestResult();
-                        if (!isGoingBack)
-                        {
-                            oldtestresult = await _converter.ConvertTestResultItemsFromAppToTaskpageAsync(allRows.Where(s => s.WpId == _wartungsplanInfo.GetWartungsplanId() && s.Schritt == ActualTask.ID && s.SortID == ActualTask.SortID && s.Aktiv == true));
-                          
-                            TestReport.RemoveAll(s => s.IdTestliste == ActualTask.ID && s.SortId == ActualTask.SortID);        
-                        }     
-                    }
-
-                    if (!isGoingBack)
-                    {
-                       testresult.behoben = false;
-                    }
-                   
-                    
-                    TestReport.Add(testresult);
-                  
-                    await _databaseConnection.InsertAsync(_converter.ConvertTestResultIntoInputValuesNETMAUI(testresult, data));
+                    SaveInput(data);
                 }
                 catch (Exception ex)
                 {

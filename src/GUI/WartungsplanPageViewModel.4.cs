@@ -1,16 +1,10 @@
-using CommunityToolkit.Maui.Storage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Mopups.Services;
-using Stoercode.API.Models;
-using Stoercode.GUI.PopupPages;
 using Stoercode.Logic;
 using Stoercode.Logic.HelperClasses;
-using Stoercode.Logic.Services;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using Converter = Stoercode.API.Converter;
-using Stoercode.Model.Enums;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;

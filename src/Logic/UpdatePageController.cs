@@ -19,7 +19,6 @@ using Stoercode.API;
 using Stoercode.Datatypes;
 using Stoercode.Logic.HelperClasses;
 using Stoercode.Persistence;
-using Stoercode.Persistence.CommunicationServices;
 using Stoercode.Tasks;
 using Stoercode.Tasks.TaskBuilder;
 using Application = Microsoft.Maui.Controls.Application;

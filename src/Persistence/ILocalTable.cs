@@ -132,8 +132,6 @@ namespace Stoercode.Persistence
     void InsertWartungsplanReportData(string data, string image1, string image2,
                                      string image3, string image4, string image5, string version);
 
-    void InsertReportData(int id, bool status);
-
     void InsertReportData(string subject, string content, string image1, string image2,
                           string image3, string image4, string image5, string voiceStream,
                           string version);
@@ -164,7 +162,7 @@ namespace Stoercode.Persistence
 
     int GetParentIdErrorCodes(int errorCode);
 
-    (int code, string title) GetNavigationElement(int id);
+    (int parentId, string label) GetNavigationElement(int id);
 
     string GetErrorCodeElement(int id);
 

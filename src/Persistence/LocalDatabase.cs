@@ -1074,7 +1074,7 @@ namespace Stoercode.Persistence
             return _dbConnection.Table<NavigationElementToErrorCodeRelation>().Where(e => e.ErrorcodeId.Equals(errorCode)).Select(e => e.NavigationElementParentId).FirstOrDefault();
         }
 
-        public (int id, string name) GetNavigationElement(int id)
+        public (int parentId, string label) GetNavigationElement(int id)
         {
             var navigationElement = _dbConnection.Table<NavigationElement>().Where(n => n.Id.Equals(id)).FirstOrDefault();
             return (navigationElement.ParentId, navigationElement.Label);

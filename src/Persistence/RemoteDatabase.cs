@@ -9,10 +9,8 @@ using System.Text.Json;
 
 using Stoercode.Datatypes;
 using Stoercode.Logic;
-using Stoercode.Logic.TicketLogic;
 using Stoercode.API;
 using Stoercode.Logic.HelperClasses;
-using Stoercode.Logic.UserNotification;
 
 namespace Stoercode.Persistence;
 public class RemoteDatabase : IRemoteTable, IAuthenficationServer {

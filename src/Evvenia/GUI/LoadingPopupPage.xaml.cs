@@ -4,7 +4,7 @@
  */
 using Mopups.Pages;
 
-namespace Evvenia.GUI;
+namespace Stoercode.GUI;
 
 public partial class LoadingPopupPage : PopupPage
 {

@@ -2,10 +2,10 @@
  * Holds the popup's status text and dimming colour. It replaces the text with any string sent
  * under the shared key by the update controller or the menu view model.
  */
-using Evvenia.Logic;
+using Stoercode.Logic;
 using CommunityToolkit.Mvvm.ComponentModel;
 
-namespace Evvenia.GUI;
+namespace Stoercode.GUI;
 
 public partial class LoadingPopupPageViewModel : BaseViewModel
 {

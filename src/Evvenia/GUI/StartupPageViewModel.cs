@@ -1,10 +1,8 @@
-using Evvenia.API;
-using Evvenia.Datatypes;
-using Evvenia.Logic;
-using Evvenia.Logic.HelperClasses;
-using Evvenia.Service;
-using CommunityToolkit.Maui.Core.Primitives;
-using CommunityToolkit.Maui.Views;
+using Stoercode.API;
+using Stoercode.Datatypes;
+using Stoercode.Logic;
+using Stoercode.Logic.HelperClasses;
+using Stoercode.Services;
 using Mopups.Services;
 using System;
 using System.Threading.Tasks;
@@ -16,7 +14,7 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 
-namespace Evvenia.GUI;
+namespace Stoercode.GUI;
 
 public partial class StartupPageViewModel : BaseViewModel
 {

@@ -3,10 +3,10 @@ using System.Threading.Tasks;
 using System.Linq;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
-using Evvenia.API;
-using Evvenia.Logic.HelperClasses;
+using Stoercode.API;
+using Stoercode.Logic.HelperClasses;
 
-namespace Evvenia.Logic
+namespace Stoercode.Logic
 {
     public class RecorderPlayerController : IRecorderPlayer
     {
@@ -111,7 +111,7 @@ namespace Evvenia.Logic
 
         private void SetParameterBeforeRecording()
         {
-            SetParameterForControl(false, false, true, _appConstants.Get_COLOR_EVVENIA_DARK(), _appConstants.Get_COLOR_EVVENIA_DARK(), _appConstants.Get_COLOR_EVVENIA_ORANGE());
+            SetParameterForControl(false, false, true, _appConstants.Get_COLOR_STOERCODE_DARK(), _appConstants.Get_COLOR_STOERCODE_DARK(), _appConstants.Get_COLOR_STOERCODE_ORANGE());
 
             MessagingCenter.Send(this, "SetRecordIcon", _appConstants.Get_RECORDER_TIMER_ICON_RECORDING());
             MessagingCenter.Send(this, "SetTimeRecorded",_appConstants.Get_RECORDER_TIMER_TIME_INITIAL());
@@ -180,7 +180,7 @@ namespace Evvenia.Logic
 
             MessagingCenter.Send(this, "SetRecordIcon", _appConstants.Get_RECORDER_TIMER_ICON_INITIAL());
 
-            SetParameterForControl(true, true, false, _appConstants.Get_COLOR_EVVENIA_ORANGE(), _appConstants.Get_COLOR_EVVENIA_ORANGE(), _appConstants.Get_COLOR_EVVENIA_DARK());
+            SetParameterForControl(true, true, false, _appConstants.Get_COLOR_STOERCODE_ORANGE(), _appConstants.Get_COLOR_STOERCODE_ORANGE(), _appConstants.Get_COLOR_STOERCODE_DARK());
         }
 
         private bool IsAudioFilePresentAndNotSameAsBefore(byte[] audioFile)
@@ -224,7 +224,7 @@ namespace Evvenia.Logic
 
         private void SetParameterBeforePlaying()
         {
-            SetParameterForControl(false, false, true, _appConstants.Get_COLOR_EVVENIA_DARK(), _appConstants.Get_COLOR_EVVENIA_DARK(), _appConstants.Get_COLOR_EVVENIA_ORANGE());
+            SetParameterForControl(false, false, true, _appConstants.Get_COLOR_STOERCODE_DARK(), _appConstants.Get_COLOR_STOERCODE_DARK(), _appConstants.Get_COLOR_STOERCODE_ORANGE());
 
             _userPressedStop = false;
             _userPressedPlay = true;
@@ -256,7 +256,7 @@ namespace Evvenia.Logic
                         MessagingCenter.Send(this, "SetTimeRecorded", _timeRecorded);
                         MessagingCenter.Send(this, "SetRecordIcon", _appConstants.Get_RECORDER_TIMER_ICON_INITIAL());
 
-                        SetParameterForControl(true, true, false, _appConstants.Get_COLOR_EVVENIA_ORANGE(), _appConstants.Get_COLOR_EVVENIA_ORANGE(), _appConstants.Get_COLOR_EVVENIA_DARK());
+                        SetParameterForControl(true, true, false, _appConstants.Get_COLOR_STOERCODE_ORANGE(), _appConstants.Get_COLOR_STOERCODE_ORANGE(), _appConstants.Get_COLOR_STOERCODE_DARK());
                         return false;
                     }
                 });

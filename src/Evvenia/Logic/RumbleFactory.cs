@@ -1,8 +1,8 @@
 using Microsoft.Maui.Devices;
-using Evvenia.API;
-using Evvenia.Logic.HelperClasses;
+using Stoercode.API;
+using Stoercode.Logic.HelperClasses;
 
-namespace Evvenia.Logic
+namespace Stoercode.Logic
 {
     public class RumbleFactory : IRumbleService
     {

@@ -65,5 +65,12 @@ namespace Stoercode.Logic.HelperClasses
         {
             GetHerstellerData();
         }
+
+        private void GetHerstellerData()
+        {
+            _herstellerListe.Clear();
+            _databaseConnection.GetLocalTable().GetNavigationElements(new NavigationElement { Id = 0 })
+                .OrderBy(x => x.SortOrder).ToList().ForEach(_herstellerListe.Add);
+        }
     }
 }

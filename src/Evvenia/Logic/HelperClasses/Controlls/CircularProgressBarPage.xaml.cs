@@ -2,9 +2,9 @@
  * Shows a full-screen page, without a navigation bar, whose circular progress control binds to the
  * injected view model.
  */
-using Evvenia.Logic.HelperClasses.Controlls;
+using Stoercode.Logic.HelperClasses.Controlls;
 
-namespace Evvenia.Logic.HelperClasses.Controlls;
+namespace Stoercode.Logic.HelperClasses.Controlls;
 
 public partial class CircularProgressBarPage : ContentPage
 {

@@ -1,0 +1,8 @@
+namespace Stoercode.GUI;
+
+/// <summary>
+///     List view of the app's pages.
+/// </summary>
+public class AdvancedListView : ListView
+{
+}
