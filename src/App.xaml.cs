@@ -1,15 +1,16 @@
 using Stoercode.API;
 using Stoercode.GUI;
+using Stoercode.Logic.HelperClasses;
 
 namespace Stoercode;
 
 public partial class App : Application
 {
-    public App(StartupPage startupPage, INavigator navigator)
+    public App(INavigator navigator)
     {
         InitializeComponent();
 
-        var navigationPage = new NavigationPage(startupPage);
+        var navigationPage = new NavigationPage(ServiceHelper.GetService<StartupPage>());
         MainPage = navigationPage;
         navigator.Initialize(navigationPage);
 

@@ -2,6 +2,8 @@ using System;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.Hosting;
+using Mopups.Interfaces;
+using Mopups.Services;
 using Stoercode.API;
 using Stoercode.GUI;
 using Stoercode.Logic;
@@ -15,6 +17,21 @@ namespace Stoercode
     public static class MauiProgram
     {
         #region public methods
+        public static MauiApp CreateMauiApp()
+        {
+            var builder = MauiApp.CreateBuilder();
+            builder
+                .UseMauiApp<App>()
+                .RegisterAppServices()
+                .RegisterDeviceServices()
+                .RegisterViewModels()
+                .RegisterViews();
+
+            var app = builder.Build();
+            ServiceHelper.Initialize(app.Services);
+            return app;
+        }
+
         public static MauiAppBuilder RegisterViewModels(this MauiAppBuilder mauiAppBuilder)
         {
             mauiAppBuilder.Services.AddSingleton<App>();
@@ -66,11 +83,11 @@ namespace Stoercode
             mauiAppBuilder.Services.AddSingleton<ILocalTable, LocalDatabase>();
             mauiAppBuilder.Services.AddSingleton<IDebugService, DebugService>();
             mauiAppBuilder.Services.AddSingleton<IToastService, ToastService>();
+            mauiAppBuilder.Services.AddSingleton<IPopupNavigation>(MopupService.Instance);
             mauiAppBuilder.Services.AddSingleton<IStoercodeApi, StoercodeApi>();
             mauiAppBuilder.Services.AddSingleton<IAppConstants, AppConstants>();
             mauiAppBuilder.Services.AddSingleton<IDialogHelper, DialogHelper>();
             mauiAppBuilder.Services.AddSingleton<IRemoteTable, RemoteDatabase>();
-            mauiAppBuilder.Services.AddSingleton<IRumbleService, RumbleFactory>();
             mauiAppBuilder.Services.AddSingleton<ISyncProcess, SyncProcessHelper>();
             mauiAppBuilder.Services.AddSingleton<ILoadingService, LoadingService>();
             mauiAppBuilder.Services.AddSingleton<IFavoriteHelper, FavoriteHelper>();
@@ -88,7 +105,7 @@ namespace Stoercode
             mauiAppBuilder.Services.AddSingleton<ICameraPicture, CameraPictureController>();
             mauiAppBuilder.Services.AddSingleton<IDatabaseConnection, DatabaseConnection>();
             mauiAppBuilder.Services.AddSingleton<IIOSSaveSpaceHelper, IOSSaveSpaceHelper>();
-            mauiAppBuilder.Services.AddSingleton<IConnectivityService, ConnectivityService>();
+            mauiAppBuilder.Services.AddSingleton<IConnectivityService>(new ConnectivityService(new Uri(new Uri(new AppConstants().Get_REQUEST_URI()), "generate_204").ToString()));
             mauiAppBuilder.Services.AddSingleton<IRecorderPlayer, RecorderPlayerController>();
             mauiAppBuilder.Services.AddSingleton<IBreadCrumbConverter, BreadCrumbConverter>();
             mauiAppBuilder.Services.AddSingleton<IOrientationDevice, DeviceOrientationService>();

@@ -1137,7 +1137,7 @@ namespace Stoercode.Persistence
 
         public long GetKulanzTriggerCount()
         {
-            return _appConstants.Get_KULANZ_TIME_TILL_LOGOUT_LONG() - (DateTime.Now.Day - GetTimeOfLastAccessCheck().Day);
+            return _appConstants.Get_KULANZ_TIME_TILL_LOGOUT_LONG() - (DateTime.Now - GetTimeOfLastAccessCheck()).Days;
         }
 
         public bool CheckOfflineTrigger()
@@ -1147,7 +1147,7 @@ namespace Stoercode.Persistence
 
         public long GetOfflineTriggerCount()
         {
-            long r = _appConstants.Get_OFFLINE_TIME_TILL_LOGOUT_LONG() - (DateTime.Now.Day - GetTimeOfLastAccessCheck().Day);
+            long r = _appConstants.Get_OFFLINE_TIME_TILL_LOGOUT_LONG() - (DateTime.Now - GetTimeOfLastAccessCheck()).Days;
             if (r < 0)
             {
                 return 10;

@@ -113,4 +113,13 @@ public static class MessagingCenter
                 subscription.Callback(sender, args);
         }
     }
+
+    /// <summary>
+    /// Drops every subscription, as the end of the app's process does.
+    /// </summary>
+    public static void ClearSubscribers()
+    {
+        lock (Subscriptions)
+            Subscriptions.Clear();
+    }
 }
