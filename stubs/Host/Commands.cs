@@ -1,7 +1,6 @@
 // Stands in for the phone's touch screen, keyboard and back button: carries out the user's commands on the UI thread, through
 // the same entry points the platform uses (button clicks, gesture taps, text input, row taps, back button, dialog answers).
 using System.Globalization;
-using System.Reflection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 
@@ -11,10 +10,6 @@ static class Commands
 {
     static readonly string[] TapKinds = ["button", "imagebutton", "tap", "toolbar", "item"];
     static readonly string[] ActionWords = ["tap", "type", "submit", "pick", "check", "uncheck", "slide", "select"];
-
-    // The platform's gesture handling raises a tap through this member, which the net10.0 build keeps internal.
-    static readonly MethodInfo SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)
-        ?? throw new MissingMethodException(nameof(TapGestureRecognizer), "SendTapped");
 
     /// <summary>Carries out a command; returns a remark ("" when there is nothing to say).</summary>
     public static string Execute(AppHost host, string word, string rest)
@@ -158,8 +153,8 @@ static class Commands
             return Select(target);
         var view = (View)target.Element;
         var recognizers = (target.Span?.GestureRecognizers ?? view.GestureRecognizers).OfType<TapGestureRecognizer>().ToList();
-        foreach (var recognizer in recognizers)
-            SendTapped.Invoke(recognizer, BindingFlags.DoNotWrapExceptions, null, [view, null], null);
+        foreach (var recognizer in recognizers.Where(r => r.Command?.CanExecute(r.CommandParameter) == true))
+            recognizer.Command.Execute(recognizer.CommandParameter);
         return "";
     }
 

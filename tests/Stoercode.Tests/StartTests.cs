@@ -1,14 +1,115 @@
+using SQLite;
+using Stoercode.API;
+using Stoercode.Persistence;
 using Xunit;
 
 namespace Stoercode.Tests;
 
+/// <summary>
+///     Jobs 1-4: start and licence check, manual login, auto login, password reset; the licence rules they rest on.
+/// </summary>
 public class StartTests
 {
+    static IAppConstants Texts => TestApp.Service<IAppConstants>();
+
     [Fact]
     public void StartChecksTheLicenceOnlineAndLandsOnLoginWhenRefused()
     {
         using var host = TestApp.Start();
 
         Assert.Contains("Anmelden", host.Render());
+        Assert.Null(host.Dialog);
+    }
+
+    [Fact]
+    public void OfflineStartWithoutARecentLicenceCheckLandsOnLoginWithTheAlert()
+    {
+        using var host = TestApp.Start(serverRunning: false);
+
+        Assert.True(host.WaitUntil(_ => host.Dialog != null, TimeSpan.FromSeconds(20)), host.Render());
+        Assert.Contains(Texts.Get_OFFLINE_AFTER_THREE_DAYS_MESSAGE(), host.DialogText);
+    }
+
+    [Fact]
+    public void ManualLoginShowsTheRefusalDialogsInTheAppsOrder()
+    {
+        using var host = TestApp.Start();
+
+        Assert.Contains(Texts.Get_LOGIN_ERROR_WRONG_USER_OR_PASSWORD_EMPTY_INPUT_MESSAGE(), Login(host));
+        host.Do("type Benutzername = monteur@example.com");
+        host.Do("type Passwort = geheim");
+        Assert.Contains(Texts.Get_LOGIN_ERROR_WRONG_USER_OR_PASSWORD_WRONG_INPUT_MESSAGE(), Login(host));
+        Assert.Contains(Texts.Get_LOGIN_ERROR_WRONG_USER_OR_PASSWORD_WRONG_INPUT_MESSAGE(), Login(host));
+        Assert.Contains(Texts.Get_BTN_RESET_PASSWORD(), Login(host));
+        Assert.Contains(Texts.Get_BTN_REGISTER(), Login(host));
+
+        TestApp.StopServer();
+        Assert.Contains(Texts.Get_YOU_ARE_OFFLINE_LOGIN_MESSAGE(), Login(host));
+    }
+
+    [Fact]
+    public void LoginPageOpenedAgainLogsInWithTheStoredDataWithoutBiometricsAndIsRefused()
+    {
+        using var host = TestApp.Start();
+
+        host.OnUiAsync(() => TestApp.Service<INavigator>().NavigateToAsync(INavigator.NavigatableViewModel.Login, true)).Wait();
+
+        Assert.True(host.WaitUntil(_ => host.Dialog != null, TimeSpan.FromSeconds(20)), host.Render());
+        Assert.Equal(Texts.Get_LOGIN_ERROR_WRONG_USER_OR_PASSWORD_TITLE(), host.Dialog.Title);
+    }
+
+    [Fact]
+    public void PasswordResetAnswersEmptyUnknownAndKnownAddresses()
+    {
+        using var host = TestApp.Start();
+        host.Do("tap Passwort vergessen?");
+        var toasts = new List<string>();
+        host.OnUi(() => host.Window.ModalPushed += (_, e) => toasts.Add(((GUI.CustomToastPageViewModel)e.Modal.BindingContext).ToastText));
+
+        host.Do("tap Zurücksetzen");
+        Assert.Equal([Texts.Get_E_MAIL_TO_RESET_EMPTY()], toasts);
+
+        host.Do("type 1 = niemand@example.com");
+        host.Do("tap Zurücksetzen");
+        Assert.True(host.WaitUntil(s => s.Contains("Kein passendes Konto"), TimeSpan.FromSeconds(10)), host.Render());
+
+        host.Do("type 1 = monteur@example.com");
+        host.Do("tap Zurücksetzen");
+        Assert.True(host.WaitUntil(s => s.Contains("== LoginPage"), TimeSpan.FromSeconds(20)), host.Render());
+    }
+
+    [Theory]
+    [InlineData(1, false)]
+    [InlineData(4, true)]
+    public void OfflineWindowExpiresAndCountsItsDaysLeft(int daysSinceLastCheck, bool expired)
+    {
+        using var host = TestApp.Start();
+        var localTable = TestApp.Service<IDatabaseConnection>().GetLocalTable();
+        SetLastAccessCheck(DateTime.Now.AddDays(-daysSinceLastCheck));
+
+        Assert.Equal(expired, host.OnUi(localTable.CheckOfflineTrigger));
+        if (!expired)
+            Assert.Equal(Texts.Get_OFFLINE_TIME_TILL_LOGOUT_LONG() - daysSinceLastCheck, host.OnUi(localTable.GetOfflineTriggerCount));
+
+        // days are counted over a month end too, not by the day of the month
+        var lastDayOfLastMonth = DateTime.Now.AddDays(-DateTime.Now.Day);
+        SetLastAccessCheck(lastDayOfLastMonth);
+        Assert.Equal(Texts.Get_KULANZ_TIME_TILL_LOGOUT_LONG() - DateTime.Now.Day, host.OnUi(localTable.GetKulanzTriggerCount));
+    }
+
+    static string Login(Stoercode.Host.AppHost host)
+    {
+        host.Do("tap Anmelden");
+        Assert.True(host.WaitUntil(_ => host.Dialog != null, TimeSpan.FromSeconds(20)), host.Render());
+        string text = host.Render();
+        host.Do("answer 1");
+        return text;
+    }
+
+    static void SetLastAccessCheck(DateTime when)
+    {
+        var db = new SQLiteConnection(TestApp.Service<IFileHelper>().GetLocalFilePath("StoercodeDB.db"));
+        db.InsertOrReplace(new ConfigDataElement { ConfigKeyName = Texts.Get_LAST_ACCESS_CHECKED(), ConfigValue = when.ToString() });
+        db.Close();
     }
 }
