@@ -17,6 +17,7 @@ public class StartTests
     {
         using var host = TestApp.Start();
 
+        Assert.Equal(Texts.Get_ONLINE_LICENSE_CHECK(), TestApp.Service<GUI.StartupPageViewModel>().CurrentActivity);
         Assert.Contains("Anmelden", host.Render());
         Assert.Null(host.Dialog);
     }
