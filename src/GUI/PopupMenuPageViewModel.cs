@@ -307,11 +307,11 @@ public partial class PopupMenuPageViewModel : BaseViewModel
 
     async Task PopAsync()
     {
-        if (_popupNavigation != null &&
-            _popupNavigation.PopupStack != null &&
-            _popupNavigation.PopupStack.Count > 0)
+        // the menu itself: a loading popup or toast above it stays until its own dispose
+        var menu = _popupNavigation?.PopupStack?.OfType<PopupMenuPage>().LastOrDefault();
+        if (menu != null)
         {
-            await _popupNavigation.PopAsync(true);
+            await _popupNavigation.RemovePageAsync(menu, true);
         }
     }
 }

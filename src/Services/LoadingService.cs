@@ -11,6 +11,8 @@ namespace Stoercode.Services;
 public class LoadingService : API.ILoadingService, IAsyncDisposable
 {
     private readonly IPopupNavigation navigation;
+    private LoadingPopupPage page;
+    private int nestedShows;
 
     /// <summary>
     ///     Default constructor for initializing the instance of the <see cref="LoadingService" /> class.
@@ -32,12 +34,17 @@ public class LoadingService : API.ILoadingService, IAsyncDisposable
     {
         try
         {
-            if (navigation.PopupStack.OfType<LoadingPopupPage>().Any())
+            // a Show while the loading screen is open keeps it; the dispose of that Show leaves it open
+            if (page != null)
+            {
+                nestedShows++;
                 return Task.FromResult<IAsyncDisposable?>(this);
+            }
 
+            var shown = page = new LoadingPopupPage(new LoadingPopupPageViewModel(loadingText));
             MainThread.BeginInvokeOnMainThread(async void () =>
             {
-                await navigation.PushAsync(new LoadingPopupPage(new LoadingPopupPageViewModel(loadingText)));
+                await navigation.PushAsync(shown);
             });
 
             return Task.FromResult<IAsyncDisposable?>(this);
@@ -56,8 +63,17 @@ public class LoadingService : API.ILoadingService, IAsyncDisposable
     {
         try
         {
-            if (navigation != null && navigation.PopupStack != null && navigation.PopupStack.Count > 0)
-                await navigation.PopAsync(true);
+            if (nestedShows > 0)
+            {
+                nestedShows--;
+                return;
+            }
+
+            // closes the loading screen this service opened, not whatever popup is on top
+            var shown = page;
+            page = null;
+            if (shown != null)
+                await navigation.RemovePageAsync(shown, true);
         }
         catch (Exception e)
         {

@@ -22,7 +22,6 @@ public class ToastService : API.IToastService, IAsyncDisposable
             await using var dispose = await Show(toastText);
 
             await Task.Delay(1500);
-            await PopAsync();
         }
         catch (Exception ex)
         {
@@ -69,7 +68,9 @@ public class ToastService : API.IToastService, IAsyncDisposable
 
     private async Task PopAsync()
     {
-        if (_navigation != null && _navigation.PopupStack != null && _navigation.PopupStack.Count > 0)
-            await _navigation.PopAsync(true);
+        // the oldest toast shown, not the top popup: a popup pushed after the toast stays
+        var toast = _navigation?.PopupStack?.OfType<CustomToastPage>().FirstOrDefault();
+        if (toast != null)
+            await _navigation.RemovePageAsync(toast, true);
     }
 }

@@ -22,4 +22,9 @@ public interface IPopupNavigation
     /// Closes the topmost popup.
     /// </summary>
     Task PopAsync(bool animate = true);
+
+    /// <summary>
+    /// Closes the given popup, wherever it stands in the stack.
+    /// </summary>
+    Task RemovePageAsync(PopupPage page, bool animate = true);
 }

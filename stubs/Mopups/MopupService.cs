@@ -35,6 +35,24 @@ public class MopupService : IPopupNavigation
         });
     }
 
+    /// <inheritdoc />
+    public Task RemovePageAsync(PopupPage page, bool animate = true)
+    {
+        return OnMainThread(async () =>
+        {
+            if (!Navigation.ModalStack.Contains(page))
+                throw new InvalidOperationException("The popup is not shown.");
+            // a modal page below the top is reached by taking off those above it (they see Disappearing/Appearing, unlike
+            // with Mopups) and putting them back unanimated
+            var above = new Stack<Page>();
+            while (Navigation.ModalStack[^1] != page)
+                above.Push(await Navigation.PopModalAsync(false));
+            await Navigation.PopModalAsync(animate);
+            while (above.Count > 0)
+                await Navigation.PushModalAsync(above.Pop(), false);
+        });
+    }
+
     static INavigation Navigation => Application.Current!.Windows[0].Page!.Navigation;
 
     static Task OnMainThread(Func<Task> action)

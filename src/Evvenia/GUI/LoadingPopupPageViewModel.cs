@@ -19,8 +19,8 @@ public partial class LoadingPopupPageViewModel : BaseViewModel
     {
         // Each call must match its subscription's sender type and key, or that subscription stays
         // active.
-        MessagingCenter.Unsubscribe<UpdatePageController, string>(this, "UpdateDynamicLoadingText");
-        MessagingCenter.Unsubscribe<MenuPageViewModel, string>(this, "UpdateDynamicLoadingText");
+        MessagingCenter.Unsubscribe<UpdatePageController, string>(this, "UpdateLoadingText");
+        MessagingCenter.Unsubscribe<MenuPageViewModel, string>(this, "UpdateLoadingText");
     }
 
     public LoadingPopupPageViewModel(string loadingText)
@@ -37,8 +37,8 @@ public partial class LoadingPopupPageViewModel : BaseViewModel
     private void InitializeSubscriptions()
     {
         // The last message received sets the displayed text, whichever sender it came from.
-        MessagingCenter.Subscribe<UpdatePageController, string>(this, "UpdateDynamicLoadingText", (sender, data) => LoadingText = data);
-        MessagingCenter.Subscribe<MenuPageViewModel, string>(this, "UpdateDynamicLoadingText", (sender, data) => LoadingText = data);
+        MessagingCenter.Subscribe<UpdatePageController, string>(this, "UpdateLoadingText", (sender, data) => LoadingText = data);
+        MessagingCenter.Subscribe<MenuPageViewModel, string>(this, "UpdateLoadingText", (sender, data) => LoadingText = data);
     }
 
     private void InitializeParamerters(string loadingText)
