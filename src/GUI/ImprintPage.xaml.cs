@@ -1,7 +1,19 @@
 namespace Stoercode.GUI;
 
+/// <summary>
+/// Page which shows the imprint.
+/// </summary>
 public partial class ImprintPage : ContentPage
 {
+	#region Constructors
+
+	/// <summary>
+	/// Initializes a new instance of the <see cref="ImprintPage"/> class.
+	/// </summary>
+	public ImprintPage() : this(new ImprintPageViewModel())
+	{
+	}
+
 	public ImprintPage(ImprintPageViewModel viewModel)
 	{
 		BindingContext = viewModel;
@@ -10,4 +22,6 @@ public partial class ImprintPage : ContentPage
 
 		NavigationPage.SetHasNavigationBar(this, false);
 	}
+
+	#endregion
 }
