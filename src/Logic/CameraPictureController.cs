@@ -350,7 +350,7 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
         try
         {
             string compressedPath = Path.Combine(FileSystem.AppDataDirectory, $"{Guid.NewGuid()}.jpg");
-            using (var sourceStream = await tempFile.OpenReadAsync())
+            using (var sourceStream = File.OpenRead(tempFile.FullPath))
             {
                 using (var memoryStream = new MemoryStream())
                 {
@@ -465,18 +465,23 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
         {
             case 1:
                 CameraPictureStore.Instance.SetFilePath1(file.FullPath);
+                FilePath1 = file.FullPath;
                 break;
             case 2:
                 CameraPictureStore.Instance.SetFilePath2(file.FullPath);
+                FilePath2 = file.FullPath;
                 break;
             case 3:
                 CameraPictureStore.Instance.SetFilePath3(file.FullPath);
+                FilePath3 = file.FullPath;
                 break;
             case 4:
                 CameraPictureStore.Instance.SetFilePath4(file.FullPath);
+                FilePath4 = file.FullPath;
                 break;
             case 5:
                 CameraPictureStore.Instance.SetFilePath5(file.FullPath);
+                FilePath5 = file.FullPath;
                 break;
         }
     }
