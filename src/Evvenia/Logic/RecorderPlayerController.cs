@@ -236,6 +236,8 @@ namespace Stoercode.Logic
         {
             try
             {
+                _soundService.PlayRecording(_voiceAsByte);
+
                 Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                 {
                     _timeCounterInSeconds--;
