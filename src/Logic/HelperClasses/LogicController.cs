@@ -31,7 +31,7 @@ public class LogicController : ILogicController
 
     private void InitializeSubscriptions()
     {
-        Microsoft.Maui.Controls.MessagingCenter.Subscribe<GUI.CodesPageViewModel>(this, "CheckForNotSendMails", _ =>
+        Microsoft.Maui.Controls.MessagingCenter.Subscribe<GUI.CodesPageViewModel, string>(this, "CheckForNotSendMails", (_, _) =>
         {
             CheckForNotSendMails();
         });

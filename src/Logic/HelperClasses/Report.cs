@@ -178,6 +178,7 @@ namespace Stoercode.Logic.HelperClasses
                             //zwischenspeichern
                             _databaseConnection.GetLocalTable().InsertReportData(subject, content, image1, image2, image3, image4, image5, voiceStream, version);
                         }
+                        Microsoft.Maui.Controls.MessagingCenter.Send(this, "ResetBadgeCounter");
                         await _displayAlertHelper.GetCustomDisplayAlert(_appConstants.Get_INFORMATION_TITLE(), _appConstants.Get_REPORT_SENDING_FAILED_MESSAGE(), _appConstants.Get_BTN_OK());
                         await NavigateHomeAsync();
                     }
@@ -191,6 +192,7 @@ namespace Stoercode.Logic.HelperClasses
                         //zwischenspeichern
                         _databaseConnection.GetLocalTable().InsertReportData(subject, content, image1, image2, image3, image4, image5, voiceStream, version);
                     }
+                    Microsoft.Maui.Controls.MessagingCenter.Send(this, "ResetBadgeCounter");
                     await _displayAlertHelper.GetCustomDisplayAlert(_appConstants.Get_INFORMATION_TITLE(), _appConstants.Get_REPORT_SENDING_FAILED_MESSAGE(), _appConstants.Get_BTN_OK());
                     await NavigateHomeAsync();
                 }
