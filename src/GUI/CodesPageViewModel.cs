@@ -219,6 +219,9 @@ namespace Stoercode.GUI
             ReadOnly3 = false;
             FehlerCodeText = "";
             ReadOnly4 = false;
+            GrundText = "";
+            BemerkungText = "";
+            _recorderPlayer.Delete(Array.Empty<byte>());
             VoiceRecording = Array.Empty<byte>();
             TimeRecorded = _appConstants.Get_RECORDER_TIMER_TIME_INITIAL();
             ButtonPlayEnabled = true;
