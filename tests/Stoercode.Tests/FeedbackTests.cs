@@ -16,13 +16,6 @@ public class FeedbackTests
 {
     static readonly string[] DeviceCrumbs = ["#:i>Calorix", "#:i>Gas-Brennwertgeräte", "#:i>ecoCondens 246", "#:e>F28"];
 
-    public FeedbackTests()
-    {
-        // the app's once-per-process subscriptions: each test starts a new app in the same process
-        foreach (var (type, name) in new[] { (typeof(CameraPictureController), "_isInitializeSubscriptions"), (typeof(LogicController), "isInitializeSubscriptions") })
-            type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, false);
-    }
-
     [Fact]
     public void FeedbackWithTextsAndTwoPhotosArrivesAtTheServer()
     {

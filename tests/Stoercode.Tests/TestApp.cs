@@ -1,4 +1,5 @@
 using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using Stoercode.API;
@@ -48,6 +49,11 @@ public static class TestApp
     public static AppHost Start(bool serverRunning = true)
     {
         if (serverRunning) StartServer(); else StopServer();
+        // a new process: the app's once-per-process flags start over
+        foreach (var (type, name, value) in new[] { (typeof(Logic.CameraPictureController), "_isInitializeSubscriptions", false),
+                     (typeof(Logic.CameraPictureController), "_mediaPickerNotInProgress", true), (typeof(LogicController), "isInitializeSubscriptions", false),
+                     (typeof(OfflineModeHelper), "isInitializeSubscriptions", false) })
+            type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, value);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("stoercode-phone").FullName);
         var host = AppHost.Start(MauiProgram.CreateMauiApp);
         Assert.True(host.WaitUntil(s => s.Contains("LoginPage"), TimeSpan.FromSeconds(30)), host.Render());
