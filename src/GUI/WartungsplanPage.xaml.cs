@@ -12,6 +12,13 @@ public partial class WartungsplanPage : ContentPage
         InitializeComponent();
         NavigationPage.SetHasNavigationBar(this, false);
     }
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+
+        _viewModel.UnsubscribeAll();
+        _viewModel.InitializeSubscriptions();
+    }
     protected override void OnDisappearing()
     {
         base.OnDisappearing();

@@ -68,7 +68,7 @@ namespace Stoercode.GUI
             InitializeParamerters();
         }
 
-        private void InitializeSubscriptions()
+        public void InitializeSubscriptions()
         {
             MessagingCenter.Subscribe<LogicController, string>(this, "IndexClick", async (sender, data) =>
             {
