@@ -380,7 +380,7 @@ namespace Stoercode.GUI
             finally
             {
                 IsBusy = false;
-                BackIsEnabled = true;
+                BackIsEnabled = SelectIndex > 1;
             }
         }
 
@@ -408,7 +408,7 @@ namespace Stoercode.GUI
             finally
             {
                 IsBusy = false;
-                SkipIsEnabled = true;
+                if (ActualTask.LastTask) SkipIsEnabled = true;
             }
         }
 
@@ -441,7 +441,7 @@ namespace Stoercode.GUI
             finally
             {
                 IsBusy = false;
-                NextIsEnabled = true;
+                if (ActualTask.LastTask) NextIsEnabled = true;
             }
         }
 
@@ -454,7 +454,6 @@ namespace Stoercode.GUI
             {
                 IsBusy = true;
                 await ExitWartungsplanPage();
-                DisplayAlwaysOnHelper.TurnOffDisplayAlwaysOn();
             }
             catch (Exception ex)
             {

@@ -275,6 +275,7 @@ namespace Stoercode.GUI
                             _dialogHelper.SetIsDialogOpen(false);
                             await _navigator.GoBackAsync(false);
                             _cameraPicture.SetIsMediaPickerNotInProgress(true);
+                            DisplayAlwaysOnHelper.TurnOffDisplayAlwaysOn();
                         }
                     }
                     catch (Exception ex)
@@ -282,6 +283,7 @@ namespace Stoercode.GUI
                         DebugLogger.LogException(ex, "WartungsplanPageViewModel.ExitWartungsplanPage");
                     }
                 }
+                _dialogHelper.SetIsDialogOpen(false);
             }
         }
 
@@ -337,7 +339,10 @@ namespace Stoercode.GUI
                     Einheit = GetEinheit();
                 }
 
-                SetInputValueSlider();
+                if (_suchResult != null && ActualTask.Control == "rangeslider")
+                    InputValueSlider = _suchResult.InputValueSlider;
+                else
+                    SetInputValueSlider();
 
                 WartungsPlaeneTask = _wartungsplanTask;
             }
@@ -419,7 +424,7 @@ namespace Stoercode.GUI
             ActualTask.Title = StringConverter.Clean(task.Title);
             ActualTask.Desc = StringConverter.Clean(task.Desc);
             ActualTask.Hint = StringConverter.Clean(task.Hint);
-            ActualTask.SollWert = task.ControlValues;
+            ActualTask.SollWert = StringConverter.Clean(task.ControlValues);
             _wartungsplanInfo.SetActualTaskID(ActualTask.ID);
         }
 

@@ -556,11 +556,7 @@ namespace Stoercode.GUI
 
         private string GetMultiCheckBoxResult()
         {
-            if(MultiCheckIst.Sum() > 0)
-            {
-                return "Ausgeführt";
-            }
-            return "Nicht Ausgeführt";
+            return string.Join("-", MultiCheckIst);
         }
 
         private void CalculateIOSSaveSpace()
