@@ -540,6 +540,7 @@ namespace Stoercode.GUI
 
         private void ResetAllImages()
         {
+            CameraPictureStore.Instance.Reset();
             FilePath1 = "";
             FilePath2 = "";
             FilePath3 = "";

@@ -115,7 +115,7 @@ namespace Stoercode.Logic.HelperClasses
                         }
                         else
                         {
-                            _transferTestReports.Clear();
+                            _transferTestReports = new List<TestResult>();
                         }
                     }
                     catch (Exception ex)
