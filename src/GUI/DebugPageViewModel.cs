@@ -27,6 +27,11 @@ namespace Stoercode.GUI
 
         public string JoinedDebugLogs => string.Join(Environment.NewLine, DebugLogs);
 
+        /// <summary>
+        /// The debugging state held by _debugService, as the page's status line.
+        /// </summary>
+        public string DebugStatusText => _debugService.IsDebuggingEnabled() ? "Debugging ist aktiviert" : "Debugging ist deaktiviert";
+
         [RelayCommand]
         private async Task SaveLogsAsync()
         {
@@ -46,11 +51,12 @@ namespace Stoercode.GUI
         }
 
         /// <summary>
-        /// Field initializers run before the constructor body, so both services are resolved before
+        /// Field initializers run before the constructor body, so the services are resolved before
         /// the user and version are logged.
         /// </summary>
         private readonly IAppConstants _appConstants = ServiceHelper.GetService<IAppConstants>();
         private readonly ISecurityService _securityService = ServiceHelper.GetService<ISecurityService>();
+        private readonly IDebugService _debugService = ServiceHelper.GetService<IDebugService>();
 
         public DebugPageViewModel()
         {

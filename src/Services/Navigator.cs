@@ -196,7 +196,7 @@ public class Navigator : INavigator
     {
         try
         {
-            return _navigationPage?.Navigation?.NavigationStack?.Count > 0;
+            return _navigationPage?.Navigation?.NavigationStack?.Count > 1;
         }
         catch (Exception ex)
         {
