@@ -51,6 +51,7 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
     [ObservableProperty]
     private bool topMenuVisibility;
     [ObservableProperty]
+    [NotifyCanExecuteChangedFor(nameof(OpenDebugPageCommand))]
     private bool debuggingAktiviert;
     [ObservableProperty]
     private bool menuButtonVisibility;
@@ -75,6 +76,12 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
     #endregion
 
     #region Methods
+    /// <summary>
+    ///     The app's one header view model (the service provider's singleton), which the header templates of all pages bind
+    ///     to, so its message subscriptions exist once.
+    /// </summary>
+    public static MainTemplateViewModel Instance => ServiceHelper.GetService<MainTemplateViewModel>();
+
     public MainTemplateViewModel()
     {
         Init();
@@ -202,6 +209,7 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
         try
         {
             IsBusy = true;
+            SearchResult = 0;
             if (navigationElement != null)
             {
                 NavElement = navigationElement;
@@ -340,6 +348,7 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
         MessagingCenter.Subscribe<UpdatePageController>(this, "ShowProgressBar", (UpdatePageController sender) =>
         {
             ProgressBarVisibility = _updateController.GetIsUpdateRunning();
+            CustomerLogo = GetCustomerLogo();
         });
 
         MessagingCenter.Subscribe<Navigator>(this, "ShowProgressBar", (Navigator sender) =>
@@ -371,6 +380,14 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
         {
             DebuggingAktiviert = _debugService.IsDebuggingEnabled();
         });
+
+        // the one header follows each change of the page stack, the phone's back button included
+        if (Application.Current?.MainPage is NavigationPage navigationPage)
+        {
+            navigationPage.Pushed += (sender, args) => BackButtonVisibility = CanGoBack();
+            navigationPage.Popped += (sender, args) => BackButtonVisibility = CanGoBack();
+            navigationPage.PoppedToRoot += (sender, args) => BackButtonVisibility = CanGoBack();
+        }
     }
     #endregion
 
