@@ -1,11 +1,12 @@
 // Stands in for the phone's side of MAUI Essentials: what an Android phone answers to the Essentials the app calls
 // (Preferences, SecureStorage, FileSystem, Connectivity, DeviceInfo, DeviceDisplay, Vibration, MediaPicker, Launcher, Browser,
-// Email, MainThread). Their setters are internal in the net10.0 build of Essentials, so they are set by reflection, here only.
+// Email, Share, MainThread). Their setters are internal in the net10.0 build of Essentials, so they are set by reflection, here only.
 using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
+using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
@@ -44,6 +45,7 @@ static class PhoneEssentials
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher(host));
         Set(typeof(Browser), "SetDefault", new PhoneBrowser(host));
         Set(typeof(Email), "SetDefault", new PhoneEmail(host));
+        Set(typeof(Share), "SetDefault", new PhoneShare(host));
     }
 
     static void Set(Type facade, string method, params object[] args)
@@ -306,4 +308,18 @@ sealed class PhoneEmail(AppHost host) : IEmail
               + (message.Attachments is { Count: > 0 } a ? $" attachments: {string.Join(", ", a.Select(x => x.FullPath))}" : ""));
         return Task.CompletedTask;
     }
+}
+
+/// <summary>The share sheet: reported with what would be shared.</summary>
+sealed class PhoneShare(AppHost host) : IShare
+{
+    public Task RequestAsync(ShareTextRequest request)
+    {
+        host.Log($"share \"{request.Title}\": \"{request.Text}\"{(string.IsNullOrEmpty(request.Uri) ? "" : $" {request.Uri}")}");
+        return Task.CompletedTask;
+    }
+
+    public Task RequestAsync(ShareFileRequest request) => throw new NotSupportedException("The app shares no files.");
+
+    public Task RequestAsync(ShareMultipleFilesRequest request) => throw new NotSupportedException("The app shares no files.");
 }
