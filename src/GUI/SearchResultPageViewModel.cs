@@ -18,6 +18,8 @@ public partial class SearchResultPageViewModel : BaseViewModel
     private readonly IToastService _toastService = ServiceHelper.GetService<IToastService>();
     private readonly IAppConstants _appConstants = ServiceHelper.GetService<IAppConstants>();
     private readonly IRumbleService _rumbleService = ServiceHelper.GetService<IRumbleService>();
+    private readonly ISecurityService _securityService = ServiceHelper.GetService<ISecurityService>();
+    private readonly INavigationInfo _navigationInfo = ServiceHelper.GetService<INavigationInfo>();
     private readonly ILoadingService _loadingService = ServiceHelper.GetService<ILoadingService>();
     private readonly IDatabaseConnection _databaseConnection = ServiceHelper.GetService<IDatabaseConnection>();
     private readonly IDisplayAlertHelper _displayAlertHelper = ServiceHelper.GetService<IDisplayAlertHelper>();
@@ -40,7 +42,7 @@ public partial class SearchResultPageViewModel : BaseViewModel
             {
                 navigationElement = new NavigationElement();
             }
-            var searchResult = Search(searchString, navigationElement.Id).DistinctBy(hit => hit.Id).ToList();
+            var searchResult = Search(searchString, navigationElement.Id).DistinctBy(hit => (hit.GetType(), hit.Id)).ToList();
             FilterEntries(searchResult, selectedFilter);
             searchResult.ForEach(element => element.Label = element.Label.Trim());
             searchResult.Sort(new ListableItemComparer(true));
@@ -114,6 +116,8 @@ public partial class SearchResultPageViewModel : BaseViewModel
                 if (item is NavigationElement)
                 {
                     await using var loading = await _loadingService.Show("Lade...");
+                    // a hit adds no "#:" crumb, so that feedback takes its path from the search; Back still takes one away
+                    _navigationInfo.AddBreadCrump("SearchResultPage>" + (item as NavigationElement).Label);
 
                     if (_databaseConnection.GetLocalTable().AreChildrenAvailable(item as NavigationElement))
                     {
@@ -132,7 +136,7 @@ public partial class SearchResultPageViewModel : BaseViewModel
                 {
                     await using var loading = await _loadingService.Show("Fehlercode...");
                     await _navigator.NavigateToAsync
-                        (INavigator.NavigatableViewModel.DataItemDetail, (item as IDataItem).Content);
+                        (INavigator.NavigatableViewModel.DataItemDetail, _securityService.Decrypt((item as IDataItem).Content));
                 }
             }
             catch (Exception ex)

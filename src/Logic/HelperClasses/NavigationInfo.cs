@@ -93,6 +93,15 @@ public class NavigationInfo : INavigationInfo
             case INavigator.NavigatableViewModel.DataItemDetail:
                 _breadcrump.Add("DataItemDetailPage");
                 break;
+
+            // pages that add no "#:" crumb still take one away on Back
+            case INavigator.NavigatableViewModel.SearchResult:
+                _breadcrump.Add("SearchResultPage");
+                break;
+
+            case INavigator.NavigatableViewModel.Debug:
+                _breadcrump.Add("DebugPage");
+                break;
         }
 
         return _breadcrump;
