@@ -115,8 +115,8 @@ public partial class UpdatePageViewModel : BaseViewModel
         });
         MessagingCenter.Subscribe<UpdatePageController, double>(this, "SetProgressBarProgress", (sender, data) =>
         {
-            UpdateProgress = data;
-            UpdateText = UpdateProgress.ToString() + " %";
+            UpdateProgress = data * 0.01;
+            UpdateText = data.ToString() + " %";
         });
         MessagingCenter.Subscribe<UpdatePageController, string>(this, "SetStep", (sender, data) =>
         {

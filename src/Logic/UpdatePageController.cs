@@ -521,10 +521,9 @@ namespace Stoercode.Logic
             SetProgressBarProgress(32);
             MessagingCenter.Send<UpdatePageController, double>(this, "SetProgressBarProgress", 32);
             action.Invoke(66);
-            // The incremental error-code download runs only when the probe found news and the
-            // local table already has rows, so with an empty local error-code table this step is
-            // skipped.
-            if (_isErrorcodesSomethingNew && _databaseConnection.GetLocalTable().GetDatabaseCount(DBs.ERRORCODE) > 0)
+            // The error-code download runs when the probe found news. On a fresh install no update
+            // time is stored, so the window starts at the default time and all error codes come.
+            if (_isErrorcodesSomethingNew)
             {
                 action.Invoke(70);
                 _syncProcess.SaveSyncStep("70", "0");
@@ -1695,9 +1694,9 @@ namespace Stoercode.Logic
 
         private bool CheckHasTodayUpdateDone()
         {
-            // Compares the stored time with today's midnight exactly, so it is true only when the
-            // stored value is today at 00:00; a stored time of today 08:15 gives false.
-            if (_databaseConnection.GetLocalTable().GetTimeOfLastUpdate() == DateTime.Now.Date)
+            // Compares the day of the stored time with today, so a stored time of today 08:15
+            // gives true.
+            if (_databaseConnection.GetLocalTable().GetTimeOfLastUpdate().Date == DateTime.Now.Date)
             {
                 return true;
             }
@@ -1857,6 +1856,11 @@ namespace Stoercode.Logic
                         {
                             _ = TaskMonitor.Create(_toastService.ShowNoDispose(_appConstants.Get_LOADING_UPDATE()));
                             GetUpdates(isJumpToHomeView);
+                        }
+                        else if (isJumpToHomeView)
+                        {
+                            // Declined on the update page: leave it as a declining user does.
+                            await CheckIfUserWantsToUseTheAppAsync(false, IsDatabaseEmpty(), isJumpToHomeView);
                         }
                     });
                 }

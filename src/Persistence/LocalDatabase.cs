@@ -338,7 +338,7 @@ namespace Stoercode.Persistence
                 }
                 SecureStorage.Default.Remove("Password");
                 CreateTables();
-            });
+            }).Wait();
         }
 
         public void ResetLogoTables()
@@ -947,7 +947,7 @@ namespace Stoercode.Persistence
 
                 UpdateTimeOfLastUpdateQuestion();
                 UpdateTimeOfLastAccessCheck();
-            });
+            }).Wait();
         }
 
         public void UpdateLocalDatabaseVersion()
