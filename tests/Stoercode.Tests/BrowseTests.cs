@@ -121,10 +121,8 @@ public class BrowseTests
         host.OnUi(() => ((ISearchBar)host.CurrentPage.GetVisualTreeDescendants().OfType<SearchBar>().Single()).SearchButtonPressed());
 
         Assert.True(host.WaitUntil(s => s.Contains("1 Treffer gefunden"), TimeSpan.FromSeconds(10)), host.Render());
-        Assert.True(host.WaitUntil(s => s.StartsWith("== SearchResultPage"), TimeSpan.FromSeconds(10)), host.Render());
-        var result = host.Render();
-        Assert.Equal("S11", ListOf(result));
-        Assert.Contains("Thermalux-Gas-Kombithermen", result);
+        Assert.True(host.WaitUntil(s => s.StartsWith("== SearchResultPage") && s.Contains("Thermalux-Gas-Kombithermen"), TimeSpan.FromSeconds(10)), host.Render());
+        Assert.Equal("S11", ListOf(host.Render()));
         Assert.Contains("web: Ionisationsstrom zu gering", host.Do("tap S11"));
     }
 

@@ -70,11 +70,11 @@ public class StartTests
         host.Do("tap Zurücksetzen");
         Assert.Equal([Texts.Get_E_MAIL_TO_RESET_EMPTY()], toasts);
 
-        host.Do("type 1 = niemand@example.com");
+        host.Do("type mustermann = niemand@example.com");
         host.Do("tap Zurücksetzen");
         Assert.True(host.WaitUntil(s => s.Contains("Kein passendes Konto"), TimeSpan.FromSeconds(10)), host.Render());
 
-        host.Do("type 1 = monteur@example.com");
+        host.Do("type mustermann = monteur@example.com");
         host.Do("tap Zurücksetzen");
         Assert.True(host.WaitUntil(s => s.Contains("== LoginPage"), TimeSpan.FromSeconds(20)), host.Render());
     }
