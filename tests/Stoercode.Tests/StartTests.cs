@@ -98,6 +98,19 @@ public class StartTests
         Assert.Equal(Texts.Get_KULANZ_TIME_TILL_LOGOUT_LONG() - DateTime.Now.Day, host.OnUi(localTable.GetKulanzTriggerCount));
     }
 
+    [Fact]
+    public void OfflineStartInsideTheLicenceWindowOpensHomeWithTheDaysLeft()
+    {
+        using var host = TestApp.StartAtHome();
+        SetLastAccessCheck(DateTime.Now.AddDays(-1));
+
+        host.OnUi(() => TestApp.Service<IOfflineModeHelper>().StartAppInOfflineMode("", "", "", ""));
+
+        Assert.True(host.WaitUntil(_ => host.Dialog != null, TimeSpan.FromSeconds(20)), host.Render());
+        Assert.Equal(Texts.Get_OFFLINE_MODE_MESSAGE(Texts.Get_OFFLINE_TIME_TILL_LOGOUT_LONG() - 1), host.Dialog.Message);
+        Assert.StartsWith("== NavigationElementPage", host.Render());
+    }
+
     static string Login(Stoercode.Host.AppHost host)
     {
         host.Do("tap Anmelden");
