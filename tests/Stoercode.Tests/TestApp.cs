@@ -54,6 +54,8 @@ public static class TestApp
                      (typeof(Logic.CameraPictureController), "_mediaPickerNotInProgress", true), (typeof(LogicController), "isInitializeSubscriptions", false),
                      (typeof(OfflineModeHelper), "isInitializeSubscriptions", false) })
             type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, value);
+        // and MAUI's shared instances of the resource dictionaries (their converters hold the old app's services)
+        ((ConditionalWeakTable<Type, Microsoft.Maui.Controls.ResourceDictionary>)typeof(Microsoft.Maui.Controls.ResourceDictionary).GetField("s_instances", BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null)!).Clear();
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("stoercode-phone").FullName);
         var host = AppHost.Start(MauiProgram.CreateMauiApp);
         Assert.True(host.WaitUntil(s => s.Contains("LoginPage"), TimeSpan.FromSeconds(30)), host.Render());
