@@ -39,8 +39,8 @@ public sealed class AppHost : IDisposable
     /// <summary>How long the UI thread must have been quiet to count as idle (default 200 ms).</summary>
     public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(200);
 
-    /// <summary>The same while async work started on the UI thread is still running and no dialog waits for the user (default 1.5 s).</summary>
-    public TimeSpan BusyQuiet { get; set; } = TimeSpan.FromMilliseconds(1500);
+    /// <summary>The same while async work started on the UI thread is still running and no dialog waits for the user (default 2 s, longer than a toast).</summary>
+    public TimeSpan BusyQuiet { get; set; } = TimeSpan.FromMilliseconds(2000);
 
     /// <summary>The longest a command waits for the app to become idle (default 30 s).</summary>
     public TimeSpan CommandTimeout { get; set; } = TimeSpan.FromSeconds(30);

@@ -146,6 +146,7 @@ public class FeedbackTests
         }
         else
             host.Do("tap Löschen");
+        Assert.True(host.WaitUntil(s => s.StartsWith("== CodesPage"), TimeSpan.FromSeconds(10)), host.Render());
         host.Do("type Bemerkung = Ohne Sprachnachricht");
 
         var report = Send(host);
