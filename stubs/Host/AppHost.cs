@@ -75,7 +75,8 @@ public sealed class AppHost : IDisposable
 
     public string? DialogText => Dialogs.Top?.Text;
 
-    /// <summary>What the phone did outside the app (browser, mail, launcher, vibration, ...) and unhandled exceptions, in order.</summary>
+    /// <summary>What the phone did outside the app (browser, mail, launcher, vibration, ...), the popups it showed and unhandled
+    /// exceptions, in order.</summary>
     public IReadOnlyList<string> Events
     {
         get { lock (_events) return _events.ToList(); }
@@ -159,6 +160,12 @@ public sealed class AppHost : IDisposable
                 Attach(Window.Page);
         };
         Window.ModalPushing += (_, e) => Attach(e.Modal);
+        // a popup (toast, loading popup) may be gone before the app is idle again: its text is told as it appears
+        Window.ModalPushed += (_, e) =>
+        {
+            if (e.Modal is Mopups.Pages.PopupPage popup)
+                Log((popup.GetType().Name.Contains("Toast") ? "toast: " : "popup: ") + ScreenRenderer.Summary(popup));
+        };
         var windowHandler = new PlatformWindowHandler();
         windowHandler.SetMauiContext(_windowContext);
         Window.Handler = windowHandler;
