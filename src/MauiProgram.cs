@@ -110,7 +110,7 @@ namespace Stoercode
             mauiAppBuilder.Services.AddSingleton<IBreadCrumbConverter, BreadCrumbConverter>();
             mauiAppBuilder.Services.AddSingleton<IOrientationDevice, DeviceOrientationService>();
             mauiAppBuilder.Services.AddSingleton<IMaxHeightWindthHelper, MaxHeightWindthHelper>();
-            mauiAppBuilder.Services.AddSingleton<IMainTemplateViewModel, MainTemplateViewModel>();
+            mauiAppBuilder.Services.AddSingleton<IMainTemplateViewModel>(services => services.GetRequiredService<MainTemplateViewModel>());
             mauiAppBuilder.Services.AddSingleton<IAlphanumComparatorFast, AlphanumComparatorFast>();
             return mauiAppBuilder;
         }

@@ -23,6 +23,14 @@ public class StartTests
     }
 
     [Fact]
+    public void HeaderViewModelIsOneWhetherResolvedByClassOrInterface()
+    {
+        using var host = TestApp.Start();
+
+        Assert.True(host.OnUi(() => ReferenceEquals(TestApp.Service<GUI.MainTemplateViewModel>(), TestApp.Service<IMainTemplateViewModel>())));
+    }
+
+    [Fact]
     public void OfflineStartWithoutARecentLicenceCheckLandsOnLoginWithTheAlert()
     {
         using var host = TestApp.Start(serverRunning: false);
