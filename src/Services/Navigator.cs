@@ -135,7 +135,7 @@ public class Navigator : INavigator
 
             if (CanGoBack())
                 await GoBackAsync();
-            else
+            else if (viewModel != INavigator.NavigatableViewModel.NavigationElement)
                 await NavigateToAsync(INavigator.NavigatableViewModel.NavigationElement,
                     new NavigationElement { Id = 0 }, true);
         }

@@ -31,6 +31,17 @@ public class StartTests
     }
 
     [Fact]
+    public void NavigationBeforeTheNavigatorIsInitializedEndsAndLeavesThePage()
+    {
+        using var host = TestApp.Start();
+
+        var navigation = host.OnUiAsync(() => new Services.Navigator().NavigateToAsync(INavigator.NavigatableViewModel.Login));
+
+        Assert.True(navigation.Wait(TimeSpan.FromSeconds(15)), host.Render());
+        Assert.StartsWith("== LoginPage", host.Render());
+    }
+
+    [Fact]
     public void OfflineStartWithoutARecentLicenceCheckLandsOnLoginWithTheAlert()
     {
         using var host = TestApp.Start(serverRunning: false);
