@@ -55,7 +55,7 @@ namespace Stoercode.GUI
         }
 
         [RelayCommand]
-        void ResetPassword()
+        async Task ResetPasswordAsync()
         {
             if (IsBusy)
                 return;
@@ -64,7 +64,7 @@ namespace Stoercode.GUI
                 IsBusy = true;
                 if (_connectivityService.CheckInternet())
                 {
-                    MainThread.BeginInvokeOnMainThread(async () =>
+                    await MainThread.InvokeOnMainThreadAsync(async () =>
                     {
                         IsLoading = true;
                         ResetAccountDataPrompts();
@@ -107,7 +107,8 @@ namespace Stoercode.GUI
                     new KeyValuePair<string, string>("email", EMailText),
                 };
 
-                JsonDocument jsonObject = JsonDocument.Parse(PostToServer(postData).Content.ReadAsStringAsync().Result);
+                using HttpResponseMessage response = await PostToServerAsync(postData);
+                using JsonDocument jsonObject = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
                 if (jsonObject.RootElement.ValueKind is JsonValueKind.Object)
                     if (jsonObject.RootElement.TryGetProperty("error", out JsonElement boolValue))
                     {
@@ -123,17 +124,21 @@ namespace Stoercode.GUI
                         }
                     }
             }
-            catch (Exception e) { Logic.HelperClasses.DebugLogger.LogException(e, "SendCallToBackendAsync"); }
+            catch (Exception e)
+            {
+                Logic.HelperClasses.DebugLogger.LogException(e, "SendCallToBackendAsync");
+                await _displayAlertHelper.GetCustomDisplayAlert(_appConstants.Get_LOGIN_ERROR_NO_CONNECTION_TITLE(), _appConstants.Get_LOGIN_ERROR_NO_CONNECTION_MESSAGE(), _appConstants.Get_BTN_OK(), null);
+            }
         }
 
-        HttpResponseMessage PostToServer(List<KeyValuePair<string, string>> postData)
+        async Task<HttpResponseMessage> PostToServerAsync(List<KeyValuePair<string, string>> postData)
         {
             try
             {
                 postData.Add(new KeyValuePair<string, string>("token", @"<API_TOKEN>"));
                 var content = new StringContent(JsonService.Serialize(postData.ToDictionary(kvp => kvp.Key, kvp => kvp.Value)), Encoding.UTF8, "application/json");
 
-                return _client.PostAsync(_appConstants.Get_PASSWORD_RESET_LINK() ?? "", content).Result;
+                return await _client.PostAsync(_appConstants.Get_PASSWORD_RESET_LINK() ?? "", content);
             }
             catch (Exception e)
             {

@@ -1,3 +1,4 @@
+using System.Net;
 using SQLite;
 using Stoercode.API;
 using Stoercode.Persistence;
@@ -95,6 +96,47 @@ public class StartTests
 
         host.Do("type mustermann = monteur@example.com");
         host.Do("tap Zurücksetzen");
+        Assert.True(host.WaitUntil(s => s.Contains("== LoginPage"), TimeSpan.FromSeconds(20)), host.Render());
+    }
+
+    [Fact]
+    public void PasswordResetKeepsTheScreenAliveWhileTheServerIsSlow()
+    {
+        using var host = TestApp.Start();
+        host.Do("tap Passwort vergessen?");
+        host.Do("type mustermann = monteur@example.com");
+        TestApp.StopServer();
+        var answer = new TaskCompletionSource();
+        using var slowServer = new HttpListener { Prefixes = { TestApp.ServerAddress } };
+        slowServer.Start();
+        _ = Task.Run(async () =>
+        {
+            while (true)
+            {
+                var context = await slowServer.GetContextAsync();
+                _ = Task.Run(async () =>
+                {
+                    if (context.Request.Url!.AbsolutePath.EndsWith("reset"))
+                    {
+                        await answer.Task;
+                        context.Response.OutputStream.Write("{\"error\":false}"u8);
+                    }
+                    else context.Response.StatusCode = 204;
+                    context.Response.Close();
+                });
+            }
+        });
+
+        var tap = Task.Run(() => host.Do("tap Zurücksetzen"));
+        try
+        {
+            Assert.True(tap.Wait(TimeSpan.FromSeconds(15)), "the screen froze while the server answered");
+            Assert.Contains("Sende...", tap.Result);
+        }
+        finally
+        {
+            answer.SetResult();
+        }
         Assert.True(host.WaitUntil(s => s.Contains("== LoginPage"), TimeSpan.FromSeconds(20)), host.Render());
     }
 
