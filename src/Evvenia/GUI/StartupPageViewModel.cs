@@ -97,6 +97,8 @@ public partial class StartupPageViewModel : BaseViewModel
                 catch (Exception ex)
                 {
                     DebugLogger.LogException(ex, "AuthenticationRoutine");
+                    RunIndicator = false;
+                    CurrentActivity = _appConstants.Get_ONLINE_LICENSE_CHECK_FAILED();
                 }
             }
             else
