@@ -134,12 +134,14 @@ namespace Stoercode.GUI
                         {
                             if(_biometricAuthenticateService.FingerprintEnabled())
                             {
+                                MessagingCenter.Unsubscribe<object>("BiometricPrompt", "Success");
                                 MessagingCenter.Subscribe<object>("BiometricPrompt", "Success", (sender) =>
                                 {
                                     MessagingCenter.Unsubscribe<object>("BiometricPrompt", "Success");
                                     StepsAfterSuccessfulLogin();
                                 });
 
+                                MessagingCenter.Unsubscribe<object>("BiometricPrompt", "Fail");
                                 MessagingCenter.Subscribe<object>("BiometricPrompt", "Fail", (sender) =>
                                 {
                                     MessagingCenter.Unsubscribe<object>("BiometricPrompt", "Fail");
@@ -161,11 +163,13 @@ namespace Stoercode.GUI
                                 FingerPrintDroid = true;
                                 await _biometricAuthenticateService.AuthenticateUserIDWithTouchID();
 
+                                MessagingCenter.Unsubscribe<string>("Auth", "Success");
                                 MessagingCenter.Subscribe<string>("Auth", "Success", (sender) =>
                                 {
                                     StepsAfterSuccessfulLogin();
                                 });
 
+                                MessagingCenter.Unsubscribe<string>("Auth", "Fail");
                                 MessagingCenter.Subscribe<string>("Auth", "Fail", (sender) =>
                                 {
                                     StepsAfterUnsuccessfulLogin();
@@ -268,6 +272,7 @@ namespace Stoercode.GUI
 
                 MainThread.BeginInvokeOnMainThread(async () =>
                 {
+                    IsLoading = false;
                     _rumbleService.RumbleError();
                     await _displayAlertHelper.GetCustomDisplayAlert(_appConstants.Get_LOGIN_ERROR_NO_CONNECTION_TITLE(), _appConstants.Get_LOGIN_ERROR_NO_CONNECTION_MESSAGE(),
                                      _appConstants.Get_BTN_OK(), null);
@@ -348,12 +353,12 @@ namespace Stoercode.GUI
 
         private bool IsEmptyPwOrName()
         {
-            return UsernameText == "" && PasswordText == "";
+            return UsernameText == "" || PasswordText == "";
         }
 
         private bool IsNullPwOrName()
         {
-            return UsernameText == null && PasswordText == null;
+            return UsernameText == null || PasswordText == null;
         }
 
         private bool IsLessThanThreeTimesWrongInput()
