@@ -48,7 +48,7 @@ namespace Stoercode.Logic.HelperClasses
             }
             else
             {
-                await _displayAlertHelper.GetCustomDisplayAlert(title, message, _appConstants.Get_BTN_OK());
+                await _displayAlertHelper.GetCustomDisplayAlert(title, message, okOrCancelButton);
             }
         }
 

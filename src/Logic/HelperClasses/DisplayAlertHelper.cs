@@ -12,7 +12,7 @@ namespace Stoercode.Logic.HelperClasses
 
             try
             {
-                Application.Current.Dispatcher.DispatchAsync(async () =>
+                await Application.Current.Dispatcher.DispatchAsync(async () =>
                 {
                     var page = Application.Current.MainPage;
                     if (page != null)
@@ -48,7 +48,7 @@ namespace Stoercode.Logic.HelperClasses
 
             try
             {
-                Application.Current.Dispatcher.DispatchAsync(async () =>
+                await Application.Current.Dispatcher.DispatchAsync(async () =>
                 {
                     var page = Application.Current.MainPage;
                     if (page != null)
