@@ -619,15 +619,13 @@ namespace Stoercode.GUI
 
         private void SetEinheit(string optionField, string data)
         {
-            JsonElement _doc = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(data) + "}").RootElement;
-
             if (optionField == "integerfield")
             {
                 string _einheit = "";
 
                 try
                 {
-                    if (_doc.TryGetProperty("step", out JsonElement elements))
+                    if (JsonDocument.Parse("{\"step\":" + StringConverter.Clean(data) + "}").RootElement.TryGetProperty("step", out JsonElement elements))
                     {
                         foreach (JsonElement element in elements.EnumerateArray())
                         {
@@ -657,7 +655,7 @@ namespace Stoercode.GUI
 
                 try
                 {
-                    if (_doc.TryGetProperty("step", out JsonElement elements))
+                    if (JsonDocument.Parse("{\"step\":" + StringConverter.Clean(data) + "}").RootElement.TryGetProperty("step", out JsonElement elements))
                     {
                         foreach (JsonElement element in elements.EnumerateArray())
                         {

@@ -18,10 +18,16 @@ public class WartungsplanTests
     const string Ok = "Ergebnis OK", Wrong = "Ergebnis falsch", Expected = "Antwort erwartet";
     const string SendButton = "\uf1d8", ExitButton = "\uf35d";
 
-    /// <summary>Opens the plan as the device page's plan button does.</summary>
-    static AppHost OpenPlan()
+    /// <summary>Opens the plan as the device page's plan button does, after running <paramref name="sql"/> on the synced data.</summary>
+    static AppHost OpenPlan(string sql = null)
     {
         var host = TestApp.StartAtHome();
+        if (sql != null)
+            host.OnUi(() =>
+            {
+                using var db = new SQLite.SQLiteConnection(TestApp.Service<IFileHelper>().GetLocalFilePath("StoercodeDB.db"));
+                db.Execute(sql);
+            });
         host.OnUiAsync(() =>
         {
             TestApp.Service<IDatabaseConnection>().GetLocalTable().GetWartungsplanIdVisible(111);
@@ -179,6 +185,16 @@ public class WartungsplanTests
         {
             TestApp.StartServer();
         }
+    }
+
+    [Fact]
+    public void HintStepWithoutControlValuesLoadsAndGoesOnAndBack()
+    {
+        using var host = OpenPlan("UPDATE WartungsplanTask SET ControlValues = '' WHERE Id = 101");
+        Assert.Contains("Arbeitsschritt 1 von 9", host.Render());
+        Assert.Contains("Arbeitsschritt 2 von 9", host.Do("tap Weiter"));
+        Assert.Contains("Arbeitsschritt 1 von 9", host.Do("tap Zurück"));
+        Assert.Contains("Arbeitsschritt 2 von 9", host.Do("tap Weiter"));
     }
 
     [Theory]
