@@ -12,4 +12,16 @@ public partial class WartungsplanObjectPage : global::Microsoft.Maui.Controls.Co
         InitializeComponent();
         NavigationPage.SetHasNavigationBar(this, false);
     }
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+
+        _viewModel.CameraPictureSubscriptions();
+    }
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+
+        _viewModel.UnsubscribeAll();
+    }
 }

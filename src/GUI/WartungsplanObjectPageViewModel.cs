@@ -28,6 +28,7 @@ namespace Stoercode.GUI
         private readonly IWartungsplanInfo _wartungsplanInfo;
         private readonly IIOSSaveSpaceHelper _iOSSaveSpaceHelper;
         private readonly IMaxHeightWindthHelper _maxHeightWindthHelper;
+        private Action<int, string> _filePathChanged;
 
         #endregion
 
@@ -272,9 +273,13 @@ namespace Stoercode.GUI
             InitializeParamerters();
         }
 
-        private void CameraPictureSubscriptions()
+        /// <summary>
+        /// Subscribes the picture slots to the store's changes; the page calls it when it appears.
+        /// </summary>
+        public void CameraPictureSubscriptions()
         {
-            CameraPictureStore.Instance.FilePathChanged += (index, path) =>
+            UnsubscribeAll();
+            CameraPictureStore.Instance.FilePathChanged += _filePathChanged = (index, path) =>
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
@@ -303,6 +308,14 @@ namespace Stoercode.GUI
                     }
                 });
             };
+        }
+
+        /// <summary>
+        /// Removes the picture handler from the store; the page calls it when it disappears.
+        /// </summary>
+        public void UnsubscribeAll()
+        {
+            CameraPictureStore.Instance.FilePathChanged -= _filePathChanged;
         }
 
         private void InitializeParamerters()

@@ -1,4 +1,5 @@
 using System.Text.Json;
+using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Stoercode.API;
 using Stoercode.GUI;
@@ -129,6 +130,7 @@ public class WartungsplanTests
         File.WriteAllBytes(oldPhoto, [1, 2, 3]);
         CameraPictureStore.Instance.SetFilePath1(oldPhoto);
         WalkToObjectPage(host);
+        var leftPage = (WartungsplanObjectPageViewModel)host.CurrentPage.BindingContext;
         Assert.Contains("Arbeitsschritt 9 von 9", host.Do("back"));
         foreach (var command in new[] { "tap Zurück", "tap Zurück", "tap Weiter", "tap Weiter", "pick Auswahl = Sauber", "tap Weiter", "answer Weiter" })
             host.Do(command);
@@ -137,6 +139,9 @@ public class WartungsplanTests
         var photo = Path.GetTempFileName();
         File.WriteAllBytes(photo, [4, 5, 6]);
         host.OnUi(() => CameraPictureStore.Instance.SetFilePath2(photo));
+        host.WaitForIdle();
+        Assert.IsType<StreamImageSource>(((WartungsplanObjectPageViewModel)host.CurrentPage.BindingContext).FilePath2);
+        Assert.IsNotType<StreamImageSource>(leftPage.FilePath2);
         var sent = StubServer.ReadInbox(TestApp.Inbox).Count;
         host.Do("tap " + SendButton);
         Assert.True(host.WaitUntil(s => s.StartsWith("== NavigationElementPage") && StubServer.ReadInbox(TestApp.Inbox).Count > sent, TimeSpan.FromSeconds(10)), host.Render());
