@@ -406,7 +406,7 @@ namespace Stoercode.GUI
             {
                 DebugLogger.LogException(ex, "WartungsplanPageViewModel.GetWartungsplanTask");
             }
-            return new WartungsplanTask();
+            return null;
         }
 
         private void SetMetaInfoTask(WartungsplanTask task, int sortID)
