@@ -68,7 +68,7 @@ namespace Stoercode.Datatypes
         public bool ValueRadioBox4 { get; set; }
         [JsonPropertyName("valueradiobox5")]
         public bool ValueRadioBox5 { get; set; }
-        [JsonPropertyName("ValueRadioBox6")]
+        [JsonPropertyName("valueradiobox6")]
         public bool ValueRadioBox6 { get; set; }
         [JsonPropertyName("valueradiobox7")]
         public bool ValueRadioBox7 { get; set; }

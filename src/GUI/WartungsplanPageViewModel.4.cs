@@ -198,7 +198,7 @@ namespace Stoercode.GUI
                                 DebugLogger.LogException(ex, "WartungsplanPageViewModel.GetCheckWertFromJSON");
                             }
 
-                            var count = JsonDocument.Parse(json);
+                            using var count = JsonDocument.Parse(json);
                             var root2 = count.RootElement;
                             int max = root2.GetArrayLength() / 3;
 

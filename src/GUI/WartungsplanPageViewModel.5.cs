@@ -19,7 +19,8 @@ namespace Stoercode.GUI
         {
             if (optionalWert != 2)
             {
-                JsonElement sollWertJson = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(sollWert) + "}").RootElement;
+                using JsonDocument sollWertDoc = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(sollWert) + "}");
+                JsonElement sollWertJson = sollWertDoc.RootElement;
                 if (optionField == "checkbox")
                 {
                     string sollWertText = "";
@@ -263,7 +264,8 @@ namespace Stoercode.GUI
                 //INTEGER FIELD 
                 else if (optionField == "integerfield")
                 {
-                    JsonElement sollElements = JsonDocument.Parse(sollWert).RootElement;
+                    using JsonDocument sollDoc = JsonDocument.Parse(sollWert);
+                    JsonElement sollElements = sollDoc.RootElement;
                     int elements = (sollElements.GetArrayLength() - 1) / 3;
                     string intKat = "";
                     for (int i = 0; i < elements; i++)
@@ -412,7 +414,8 @@ namespace Stoercode.GUI
                 {
                     string dropdownKat = "";
                     string dropdownKatIst = "";
-                    JsonElement sollElements = JsonDocument.Parse(sollWert).RootElement;
+                    using JsonDocument sollDoc = JsonDocument.Parse(sollWert);
+                    JsonElement sollElements = sollDoc.RootElement;
                     int dropdownElements = sollElements.GetArrayLength() / 3;
                     for (int i = 0; i < dropdownElements; i++)
                     {
