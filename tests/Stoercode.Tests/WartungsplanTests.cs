@@ -1,4 +1,5 @@
 using System.Text.Json;
+using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Stoercode.API;
 using Stoercode.GUI;
@@ -18,10 +19,16 @@ public class WartungsplanTests
     const string Ok = "Ergebnis OK", Wrong = "Ergebnis falsch", Expected = "Antwort erwartet";
     const string SendButton = "\uf1d8", ExitButton = "\uf35d";
 
-    /// <summary>Opens the plan as the device page's plan button does.</summary>
-    static AppHost OpenPlan()
+    /// <summary>Opens the plan as the device page's plan button does, after running <paramref name="sql"/> on the synced data.</summary>
+    static AppHost OpenPlan(string sql = null)
     {
         var host = TestApp.StartAtHome();
+        if (sql != null)
+            host.OnUi(() =>
+            {
+                using var db = new SQLite.SQLiteConnection(TestApp.Service<IFileHelper>().GetLocalFilePath("StoercodeDB.db"));
+                db.Execute(sql);
+            });
         host.OnUiAsync(() =>
         {
             TestApp.Service<IDatabaseConnection>().GetLocalTable().GetWartungsplanIdVisible(111);
@@ -123,6 +130,7 @@ public class WartungsplanTests
         File.WriteAllBytes(oldPhoto, [1, 2, 3]);
         CameraPictureStore.Instance.SetFilePath1(oldPhoto);
         WalkToObjectPage(host);
+        var leftPage = (WartungsplanObjectPageViewModel)host.CurrentPage.BindingContext;
         Assert.Contains("Arbeitsschritt 9 von 9", host.Do("back"));
         foreach (var command in new[] { "tap Zurück", "tap Zurück", "tap Weiter", "tap Weiter", "pick Auswahl = Sauber", "tap Weiter", "answer Weiter" })
             host.Do(command);
@@ -131,6 +139,9 @@ public class WartungsplanTests
         var photo = Path.GetTempFileName();
         File.WriteAllBytes(photo, [4, 5, 6]);
         host.OnUi(() => CameraPictureStore.Instance.SetFilePath2(photo));
+        host.WaitForIdle();
+        Assert.IsType<StreamImageSource>(((WartungsplanObjectPageViewModel)host.CurrentPage.BindingContext).FilePath2);
+        Assert.IsNotType<StreamImageSource>(leftPage.FilePath2);
         var sent = StubServer.ReadInbox(TestApp.Inbox).Count;
         host.Do("tap " + SendButton);
         Assert.True(host.WaitUntil(s => s.StartsWith("== NavigationElementPage") && StubServer.ReadInbox(TestApp.Inbox).Count > sent, TimeSpan.FromSeconds(10)), host.Render());
@@ -179,6 +190,16 @@ public class WartungsplanTests
         {
             TestApp.StartServer();
         }
+    }
+
+    [Fact]
+    public void HintStepWithoutControlValuesLoadsAndGoesOnAndBack()
+    {
+        using var host = OpenPlan("UPDATE WartungsplanTask SET ControlValues = '' WHERE Id = 101");
+        Assert.Contains("Arbeitsschritt 1 von 9", host.Render());
+        Assert.Contains("Arbeitsschritt 2 von 9", host.Do("tap Weiter"));
+        Assert.Contains("Arbeitsschritt 1 von 9", host.Do("tap Zurück"));
+        Assert.Contains("Arbeitsschritt 2 von 9", host.Do("tap Weiter"));
     }
 
     [Theory]
