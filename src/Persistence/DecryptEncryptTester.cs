@@ -12,7 +12,7 @@ namespace Stoercode.Persistence
         {
             string encrypted;
 
-            RijndaelManaged aesCryptoServiceProvider = new RijndaelManaged { Mode = CipherMode.ECB, Padding = PaddingMode.Zeros };
+            RijndaelManaged aesCryptoServiceProvider = new RijndaelManaged { Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 };
             using (MemoryStream memoryStream = new())
             {
                 using (ICryptoTransform transform = aesCryptoServiceProvider.CreateEncryptor(key, IV))
@@ -32,7 +32,7 @@ namespace Stoercode.Persistence
         {
             string result;
 
-            RijndaelManaged cryptoServiceProvider = new RijndaelManaged { Mode = CipherMode.ECB, Padding = PaddingMode.Zeros };
+            RijndaelManaged cryptoServiceProvider = new RijndaelManaged { Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 };
 
             using (MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(s)))
             {
