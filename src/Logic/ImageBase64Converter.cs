@@ -20,7 +20,7 @@ namespace Stoercode.Logic;
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string imageName = (string)value;
-            SQLiteConnection connection = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()));
+            using SQLiteConnection connection = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()));
 
             var r_string = "";
             try
@@ -69,7 +69,7 @@ namespace Stoercode.Logic;
                 return r_bool;
             }
 
-			SQLiteConnection connection = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true);
+			using SQLiteConnection connection = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true);
 
 			try
             {

@@ -272,6 +272,20 @@ public class BrowseTests
         Assert.Equal(hit, ListOf(Search(host, filter, "F22")));
     }
 
+    /// <summary>The tiles' pictures are read from the database without leaving a connection open per tile.</summary>
+    [Fact]
+    public void TilePicturesLeaveNoDatabaseConnectionOpen()
+    {
+        using var host = TestApp.StartAtHome();
+        static int Open() => new DirectoryInfo("/proc/self/fd").GetFiles().Count(fd => fd.LinkTarget?.EndsWith("StoercodeDB.db") == true);
+        var before = Open();
+
+        Walk(host, "Calorix");
+        host.Do("tap Zurück");
+
+        Assert.Equal(before, Open());
+    }
+
     [Fact]
     public void HeaderShowsTheProgressOfARunningUpdate()
     {
