@@ -120,7 +120,7 @@ namespace Stoercode.Persistence
             var currentElement = nav;
             while (currentElement.ParentId != 0)
             {
-                currentElement = _dbConnection.Table<NavigationElement>().First(x => x.Id == currentElement.ParentId);
+                currentElement = _dbConnection.Table<NavigationElement>().FirstOrDefault(x => x.Id == currentElement.ParentId);
                 if (currentElement == null) return result;
                 result.Add(currentElement);
             }
@@ -304,7 +304,7 @@ namespace Stoercode.Persistence
                     while (id != 0)
                     {
                         if (id == PID) result.Add(error);
-                        id = lookupNavigationElements[id].ParentId;
+                        id = lookupNavigationElements.TryGetValue(id, out var element) ? element.ParentId : 0;
                     }
                 }
             }
@@ -315,7 +315,7 @@ namespace Stoercode.Persistence
                 while (parent != 0)
                 {
                     if (parent == PID) result.Add(nel);
-                    parent = lookupNavigationElements[parent].ParentId;
+                    parent = lookupNavigationElements.TryGetValue(parent, out var element) ? element.ParentId : 0;
                 }
             }
 

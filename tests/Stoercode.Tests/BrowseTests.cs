@@ -272,6 +272,20 @@ public class BrowseTests
         Assert.Equal(hit, ListOf(Search(host, filter, "F22")));
     }
 
+    /// <summary>A device whose parent row is not stored: found and opened from the home search; a search on a page still finds the others.</summary>
+    [Theory]
+    [InlineData("", "Waise", "ecoWaise")]
+    [InlineData("Calorix", "eco", "ecoCondens 246|ecoCondens 306")]
+    public void ADeviceWithoutItsParentRowIsFoundAndOpens(string start, string term, string hits)
+    {
+        using var host = TestApp.StartAtHome();
+        host.OnUi(() => TestApp.Service<ILocalTable>().InsertNavigationElementsAsync([new NavigationElement { Id = 1002, ParentId = 999, Label = "ecoWaise", Icon = "", SortOrder = 1 }]));
+        Walk(host, start);
+
+        Assert.Equal(hits, ListOf(Search(host, "Gerät", term)));
+        Assert.StartsWith("== ErrorcodePage ==", host.Do("tap " + hits.Split('|')[0]));
+    }
+
     /// <summary>The tiles' pictures are read from the database without leaving a connection open per tile.</summary>
     [Fact]
     public void TilePicturesLeaveNoDatabaseConnectionOpen()
