@@ -70,6 +70,11 @@ namespace Stoercode.Logic
         private bool _isAccessDataSomethingNew;
         private bool _isCategoryPicturesSomethingNew;
         private bool _isErrorcodesSomethingNew;
+        /// <summary>
+        /// Set when a download fails, so the run is not recorded as done and the next run asks for
+        /// the same window again. Cleared when part one or a full repair starts.
+        /// </summary>
+        private bool _isDownloadFailed;
 
         /// <summary>
         /// Page size for every paged download except error codes. A page that comes back with
@@ -241,8 +246,8 @@ namespace Stoercode.Logic
         /// Rebuilds the whole local database synchronously on the calling thread without the
         /// sequencer, the probes or the progress steps of the two parts. Only the toast in the
         /// offline branch is awaited. Every download method catches and logs its own errors, so a
-        /// failing kind does not stop the ones after it, and the status and version steps at the
-        /// end still run.
+        /// failing kind does not stop the ones after it; the status and version steps at the end
+        /// run only when none failed.
         /// </summary>
         public async Task RepairDatabaseAsync()
         {
@@ -253,6 +258,7 @@ namespace Stoercode.Logic
                     // Tables are cleared before any download, so every insert below lands in an
                     // empty table rather than merging with old rows.
                     _databaseConnection.GetLocalTable().ResetAllTables();
+                    _isDownloadFailed = false;
 
                     // Gives the maintenance-plan downloads and the logo download below a window
                     // that begins at the default starting time. The other kinds still take their
@@ -280,13 +286,16 @@ namespace Stoercode.Logic
 
                     // The status update comes first and the last-update time is read afterwards,
                     // so the next incremental window starts from whatever UpdateDatabaseStatus
-                    // stored.
-                    _databaseConnection.GetLocalTable().UpdateDatabaseStatus();
+                    // stored. Neither is done when a download failed.
+                    if (!_isDownloadFailed)
+                    {
+                        _databaseConnection.GetLocalTable().UpdateDatabaseStatus();
+                    }
                     startpoint = _databaseConnection.GetLocalTable().GetTimeOfLastUpdate();
 
                     // Raises the local database version only while a rollout is pending.
                     // UpdatePartTwo ends with the same step.
-                    if (_databaseConnection.GetLocalTable().IsVersionUpdateRolledOut())
+                    if (!_isDownloadFailed && _databaseConnection.GetLocalTable().IsVersionUpdateRolledOut())
                     {
                         _databaseConnection.GetLocalTable().UpdateLocalDatabaseVersion();
                     }
@@ -440,6 +449,7 @@ namespace Stoercode.Logic
             // download in both parts goes through GetRightDateForDBUpdate, which returns this
             // field.
             startpoint = GetRightStartPoint();
+            _isDownloadFailed = false;
 
             SetIsUpdateRunning(true);
             action.Invoke(1);
@@ -655,6 +665,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateNavigationElements");
+                _isDownloadFailed = true;
             }
 
             _databaseConnection.GetLocalTable().RestoreFavorit();
@@ -703,6 +714,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateNavigationElementsToErrorcodes");
+                _isDownloadFailed = true;
             }
             MessagingCenter.Send<UpdatePageController, bool>(this, "SetDataVisible", false);
         }
@@ -752,9 +764,9 @@ namespace Stoercode.Logic
         /// <summary>
         /// Paged error-code download in one of two modes. Full mode (isErrorCodeDBEmpty true)
         /// starts the window at the default time, moves the main bar, and at the end clears the
-        /// running flag, waits one second and sends ShowProgressBar. Incremental mode takes the
-        /// window from GetRightDateForDBUpdate and reports through the loop text. The endpoint
-        /// parameter hides the field of the same name.
+        /// running flag (also when a page fails), waits one second and sends ShowProgressBar.
+        /// Incremental mode takes the window from GetRightDateForDBUpdate and reports through the
+        /// loop text. The endpoint parameter hides the field of the same name.
         /// </summary>
         private void UpdateErrorcodes(DateTime endpoint, bool isErrorCodeDBEmpty = false)
         {
@@ -824,6 +836,11 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateErrorcodes");
+                _isDownloadFailed = true;
+                if (isErrorCodeDBEmpty)
+                {
+                    SetIsUpdateRunning(false);
+                }
             }
             // Outside the try block, so the data indicator is hidden even when a page request
             // throws.
@@ -899,6 +916,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateCategoryPictures");
+                _isDownloadFailed = true;
             }
             MessagingCenter.Send<UpdatePageController, bool>(this, "SetDataVisible", false);
         }
@@ -933,8 +951,8 @@ namespace Stoercode.Logic
         /// 100. Each kind is probed, and if it is new the small data indicator is shown, the stage
         /// is saved, the kind is downloaded and the indicator is hidden again. The maintenance-plan
         /// steps reuse the flag set in part one. At the end the indicator is shown for two seconds,
-        /// then the database status, start point and version are updated and ShowProgressBar is
-        /// sent.
+        /// then the database status and version are updated unless a download of the run failed,
+        /// the start point is read and ShowProgressBar is sent.
         /// </summary>
         public void UpdatePartTwo(Action<double> action, Action<String> step)
         {
@@ -1130,12 +1148,15 @@ namespace Stoercode.Logic
             MessagingCenter.Send<UpdatePageController, bool>(this, "SetDataIndicatorVisible", false);
 
             // The status update comes first and the last-update time is read afterwards, so the
-            // next run's window begins at whatever this call stored. The version is raised only
-            // after all downloads above have returned.
-            _databaseConnection.GetLocalTable().UpdateDatabaseStatus();
+            // next run's window begins at whatever this call stored. Status and version are
+            // updated only when no download of this run failed.
+            if (!_isDownloadFailed)
+            {
+                _databaseConnection.GetLocalTable().UpdateDatabaseStatus();
+            }
             startpoint = _databaseConnection.GetLocalTable().GetTimeOfLastUpdate();
 
-            if (_databaseConnection.GetLocalTable().IsVersionUpdateRolledOut())
+            if (!_isDownloadFailed && _databaseConnection.GetLocalTable().IsVersionUpdateRolledOut())
             {
                 _databaseConnection.GetLocalTable().UpdateLocalDatabaseVersion();
             }
@@ -1196,6 +1217,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateContactData");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1254,6 +1276,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateAccessData");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1308,6 +1331,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateVendorNotes");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1362,6 +1386,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateManuals");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1389,6 +1414,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateDocuments");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1443,6 +1469,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateSparepartData");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1500,6 +1527,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateLogoData");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1527,6 +1555,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateWartungsplan");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1553,6 +1582,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateWartungsplanStep");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1579,6 +1609,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateWartungsplanTask");
+                _isDownloadFailed = true;
             }
         }
 
@@ -1605,6 +1636,7 @@ namespace Stoercode.Logic
             catch (Exception ex)
             {
                 DebugLogger.LogException(ex, "UpdatePageController.UpdateWartungsplanToModel");
+                _isDownloadFailed = true;
             }
         }
         #endregion
