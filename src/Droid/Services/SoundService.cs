@@ -63,10 +63,12 @@ namespace Stoercode.Droid.Services
             try
             {
                 StopCurrentPlayer(player);
+                player = null;
                 if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
                 {
                     if (voiceAsByte.Length > 0)
                     {
+                        File.WriteAllBytes(MainActivity.GetFileName(), voiceAsByte);
                         player = new MediaPlayer();
                         player.Prepared += (sender, e) =>
                         {
@@ -106,6 +108,7 @@ namespace Stoercode.Droid.Services
             {
                 if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
                 {
+                    recorder?.Release();
                     recorder = new MediaRecorder();
                     recorder.SetAudioSource(AudioSource.Mic);
                     recorder.SetOutputFormat(OutputFormat.ThreeGpp);
@@ -132,7 +135,7 @@ namespace Stoercode.Droid.Services
                         player?.Release();
                         player = null;
                     }
-                    else if (IsRecorderRunning())
+                    if (IsRecorderRunning())
                     {
                         recorder?.Stop();
                         recorder?.Release();

@@ -150,9 +150,12 @@ namespace Stoercode.Logic
                     }
                     else
                     {
-                        _timeCounterInSeconds--;
-                        _savedTimeRecorded = _timeCounterInSeconds;
-                        Stop();
+                        if (!_userPressedStop)
+                        {
+                            _timeCounterInSeconds--;
+                            _savedTimeRecorded = _timeCounterInSeconds;
+                            Stop();
+                        }
                         return false;
                     }
                 });
