@@ -75,6 +75,12 @@ namespace Stoercode.GUI
         [ObservableProperty] Microsoft.Maui.Controls.ImageSource filePath5;
         [ObservableProperty] string recordButtonIcon;
 
+        /// <summary>
+        /// The store's handler of the form opened last; the next form removes it, so a left form is not kept alive
+        /// by the singleton store.
+        /// </summary>
+        static Action<int, string> _filePathChanged;
+
         #region Initialize
 
         public CodesPageViewModel() => Init();
@@ -131,7 +137,8 @@ namespace Stoercode.GUI
             // thread before bound properties change. An index outside 1 to 5 matches no case and
             // changes nothing, and the image is always read back from the store's getter for that
             // slot.
-            CameraPictureStore.Instance.FilePathChanged += (int index, string path) =>
+            CameraPictureStore.Instance.FilePathChanged -= _filePathChanged;
+            CameraPictureStore.Instance.FilePathChanged += _filePathChanged = (int index, string path) =>
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     switch (index)
@@ -368,7 +375,7 @@ namespace Stoercode.GUI
         /// Connectivity is checked before the remark, so an offline user sees the offline alert
         /// even with an empty remark. Alerts are posted to the main thread and not awaited, so the
         /// command returns and IsBusy is cleared before the alert shows. IsNotSending goes back to
-        /// true in the same synchronous pass unless an exception is logged first.
+        /// true in the same synchronous pass, also when an exception is logged.
         /// </summary>
         [RelayCommand]
         void SendCodes()
@@ -419,8 +426,6 @@ namespace Stoercode.GUI
                                         _appConstants.Get_BTN_OK(),
                                         null);
                     });
-
-                IsNotSending = true;
             }
             catch (Exception ex)
             {
@@ -428,6 +433,7 @@ namespace Stoercode.GUI
             }
             finally
             {
+                IsNotSending = true;
                 IsBusy = false;
             }
         }

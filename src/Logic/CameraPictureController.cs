@@ -205,7 +205,6 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
                     {
                         if (CheckIfPictureSelectionIsAllowed())
                         {
-                            CheckAndResetIfPictureIsSet(index);
                             SetPickedPicture(index);
                         }
                     }
@@ -309,6 +308,7 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
 
                 var newPlace = GetNextFreeImageIndex();
 
+                CheckAndResetIfPictureIsSet(index);
                 SetPictureAndFilePathAsync(index, file);
             }
             catch (Exception e)
@@ -563,6 +563,7 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
 
     void PreFillFeedbackMessageWithInfos(string[] element)
     {
+        ReadOnly0 = ReadOnly1 = ReadOnly2 = ReadOnly3 = ReadOnly4 = false;
         for (int i = 0; i < 5; i++)
         {
             switch (i)
