@@ -78,16 +78,23 @@ public class LogicController : ILogicController
                     Message = "Möchten Sie diese jetzt übertragen? Achtung! Dieser Vorgang kann einige Minuten dauern."
                 };
 
-                bool answer = await UserDialogs.Instance.ConfirmAsync(confirmConfig);
-                if (answer)
+                try
                 {
-                    // hier werden alle Mails versendet
-                    await TransferAllReportsFromDBAsync();
+                    bool answer = await UserDialogs.Instance.ConfirmAsync(confirmConfig);
+                    if (answer)
+                    {
+                        // hier werden alle Mails versendet
+                        await TransferAllReportsFromDBAsync();
+                    }
                 }
+                catch (Exception ex)
+                {
+                    DebugLogger.LogException(ex, nameof(CheckForNotSendMails));
+                }
+                _dialogHelper.SetIsDialogOpen(false);
             }
 
             Microsoft.Maui.Controls.MessagingCenter.Send(this, "SetIsFirstStart", false);
-            _dialogHelper.SetIsDialogOpen(false);
         });
     }
 

@@ -67,8 +67,8 @@ namespace Stoercode.Logic.HelperClasses
                 {
                     await _navigator.GoBackAsync(false);
                 }
+                _dialogHelper.SetIsDialogOpen(false);
             }
-            _dialogHelper.SetIsDialogOpen(false);
         }
 
         public async void ExitWartungsplanObjectPage()
@@ -89,8 +89,8 @@ namespace Stoercode.Logic.HelperClasses
                     await _navigator.GoBackAsync(false);
                     await _navigator.GoBackAsync(false);
                 }
+                _dialogHelper.SetIsDialogOpen(false);
             }
-            _dialogHelper.SetIsDialogOpen(false);
         }
 
         public async Task CallWartungsplanObjectPage(List<TestResult> TestReport)
@@ -125,8 +125,8 @@ namespace Stoercode.Logic.HelperClasses
                     SetTransferTestReports(TestReport);
                     await _navigator.NavigateToAsync(INavigator.NavigatableViewModel.WartungsplanObject, false);
                 }
+                _dialogHelper.SetIsDialogOpen(false);
             }
-            _dialogHelper.SetIsDialogOpen(false);
         }
 
 
