@@ -129,6 +129,37 @@ public class FeedbackTests
         Assert.Equal("ftyp3gp4"u8.ToArray(), Send(host).Attachments["att06"][4..12]);
     }
 
+    [Fact]
+    public void AMemoRecordedAfterPlayingTheFirstIsFinished()
+    {
+        using var host = OpenForm(DeviceCrumbs);
+        Record(host);
+        host.Do("tap Stopp");
+        BehindPermissionCheck(host, "SetParameterBeforePlaying", "StartPlayingAndTimer");
+        Assert.True(host.WaitUntil(s => s.Contains("\"Abspielen\"\n"), TimeSpan.FromSeconds(10)), host.Render());
+
+        Record(host);
+        host.Do("tap Stopp");
+
+        Assert.False(host.OnUi(TestApp.Service<IRecorder>().IsRecorderRunning));
+    }
+
+    [Fact]
+    public void ALeftFormNoLongerFollowsThePhotosOfTheNext()
+    {
+        using var host = OpenForm(DeviceCrumbs);
+        var left = (CodesPageViewModel)host.CurrentPage!.BindingContext;
+        host.Do("back");
+        host.OnUiAsync(() => TestApp.Service<INavigator>().NavigateToAsync(INavigator.NavigatableViewModel.Codes)).Wait();
+        host.WaitForIdle();
+        var shown = host.OnUi(() => left.FilePath1);
+
+        PickPhoto(host, 0, Photo("rot.png", SKColors.Red));
+        host.WaitForIdle();
+
+        Assert.Same(shown, host.OnUi(() => left.FilePath1));
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
