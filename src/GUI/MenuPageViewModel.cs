@@ -580,7 +580,7 @@ public partial class MenuPageViewModel : BaseViewModel
     /// completion with a toast; cancelling the dialog leaves all statuses unchanged.
     /// </summary>
     [RelayCommand]
-    private void CheckDb_Clicked()
+    private async Task CheckDb_Clicked()
     {
         // Returns early while IsBusy is set, so this command does not open a second dialog during
         // that time.
@@ -593,9 +593,9 @@ public partial class MenuPageViewModel : BaseViewModel
         {
             IsBusy = true;
 
-            // The dialog and the database work are queued on the main thread because they touch
-            // the UI and bound properties; the method itself returns once the work is queued.
-            MainThread.BeginInvokeOnMainThread(async () =>
+            // The dialog and the database work run on the main thread because they touch the UI
+            // and bound properties; the method returns once that work is done.
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 _rumbleService.RumbleWarning();
 
@@ -630,7 +630,7 @@ public partial class MenuPageViewModel : BaseViewModel
     /// were.
     /// </summary>
     [RelayCommand]
-    private void Delete_Clicked()
+    private async Task Delete_Clicked()
     {
         if (IsBusy)
         {
@@ -642,7 +642,7 @@ public partial class MenuPageViewModel : BaseViewModel
         {
             IsBusy = true;
 
-            MainThread.BeginInvokeOnMainThread(async () =>
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 // Counted before the confirmation and the deletion, so the toast reports the
                 // number that existed before DeleteAllReportsFromDB ran.
@@ -684,7 +684,7 @@ public partial class MenuPageViewModel : BaseViewModel
     /// reflect the repaired tables, and then clears the running mark before the toast.
     /// </summary>
     [RelayCommand]
-    private void RepairWartungsListen_Clicked()
+    private async Task RepairWartungsListen_Clicked()
     {
         if (IsBusy)
         {
@@ -695,7 +695,7 @@ public partial class MenuPageViewModel : BaseViewModel
         {
             IsBusy = true;
 
-            MainThread.BeginInvokeOnMainThread(async () =>
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 _rumbleService.RumbleWarning();
 
@@ -713,7 +713,7 @@ public partial class MenuPageViewModel : BaseViewModel
                         // Awaited so that the recount below starts only after the repair has
                         // finished.
                         await _updateController.RepairWartungsChecklistenAsync();
-                        Task.Delay(1000).Wait();
+                        await Task.Delay(1000);
                         CheckDataBase();
                         _rumbleService.RumbleSuccess();
                     }
@@ -726,6 +726,7 @@ public partial class MenuPageViewModel : BaseViewModel
         catch (Exception e)
         {
             DebugLogger.LogException(e);
+            _updateController.SetIsUpdateRunning(false);
         }
         finally
         {
@@ -738,7 +739,7 @@ public partial class MenuPageViewModel : BaseViewModel
     /// error-code module and the texts come from the error-code constants.
     /// </summary>
     [RelayCommand]
-    private void RepairErrorCodes_Clicked()
+    private async Task RepairErrorCodes_Clicked()
     {
         if (IsBusy)
         {
@@ -749,7 +750,7 @@ public partial class MenuPageViewModel : BaseViewModel
         {
             IsBusy = true;
 
-            MainThread.BeginInvokeOnMainThread(async () =>
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 _rumbleService.RumbleWarning();
 
@@ -762,7 +763,7 @@ public partial class MenuPageViewModel : BaseViewModel
                     await using (await _loadingService.Show(_appConstants.Get_REPAIRING_PLACEHOLDER()))
                     {
                         await _updateController.RepairErrorCodesAsync();
-                        Task.Delay(1000).Wait();
+                        await Task.Delay(1000);
                         CheckDataBase();
                         _rumbleService.RumbleSuccess();
                     }
@@ -775,6 +776,7 @@ public partial class MenuPageViewModel : BaseViewModel
         catch (Exception e)
         {
             DebugLogger.LogException(e);
+            _updateController.SetIsUpdateRunning(false);
         }
         finally
         {
@@ -787,7 +789,7 @@ public partial class MenuPageViewModel : BaseViewModel
     /// texts.
     /// </summary>
     [RelayCommand]
-    private void RepairDatabase_Clicked()
+    private async Task RepairDatabase_Clicked()
     {
         if (IsBusy)
         {
@@ -798,7 +800,7 @@ public partial class MenuPageViewModel : BaseViewModel
         {
             IsBusy = true;
 
-            MainThread.BeginInvokeOnMainThread(async () =>
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 _rumbleService.RumbleWarning();
 
@@ -811,7 +813,7 @@ public partial class MenuPageViewModel : BaseViewModel
                     await using (await _loadingService.Show(_appConstants.Get_REPAIRING_PLACEHOLDER()))
                     {
                         await _updateController.RepairDatabaseAsync();
-                        Task.Delay(1000).Wait();
+                        await Task.Delay(1000);
                         CheckDataBase();
                         _rumbleService.RumbleSuccess();
                     }
@@ -824,6 +826,7 @@ public partial class MenuPageViewModel : BaseViewModel
         catch (Exception e)
         {
             DebugLogger.LogException(e);
+            _updateController.SetIsUpdateRunning(false);
         }
         finally
         {

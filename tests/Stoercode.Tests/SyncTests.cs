@@ -1,5 +1,7 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
 using Microsoft.Maui.Networking;
 using SQLite;
 using Stoercode.API;
@@ -132,6 +134,31 @@ public class SyncTests
 
         Assert.True(DoAndSee(host, "answer Löschen", "Gelöschte Einträge: 2"), host.Render());
         Assert.Equal(0, host.OnUi(() => TestApp.Service<ILocalTable>().GetReportCount() + TestApp.Service<ILocalTable>().GetWartungsplanReportCount()));
+    }
+
+    // a second tap before the first one's dialog shows starts nothing: one dialog, and none once it is cancelled
+    [Theory]
+    [InlineData("Datenbank prüfen")]
+    [InlineData("Löschen")]
+    [InlineData("Wartungslisten auffrischen")]
+    [InlineData("Störungscodes auffrischen")]
+    [InlineData("Datenbank auffrischen")]
+    public void ASecondQuickTapOnAMenuButtonStartsNothing(string button)
+    {
+        using var host = TestApp.Start();
+        host.Do("tap Einstellungen");
+
+        host.OnUi(() =>
+        {
+            var command = host.CurrentPage.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == button).Command;
+            command.Execute(null);
+            command.Execute(null);
+        });
+        host.WaitForIdle();
+
+        Assert.Equal(1, host.Dialogs.Count);
+        host.Do("answer 2");
+        Assert.Null(host.Dialog);
     }
 
     #endregion
