@@ -161,6 +161,19 @@ public class SyncTests
         Assert.Null(host.Dialog);
     }
 
+    [Fact]
+    public void ReadingTheCompressionSettingLeavesNoConnectionOpen()
+    {
+        using var host = TestApp.Start();
+        var file = TestApp.Service<IFileHelper>().GetLocalFilePath("StoercodeDB.db");
+        int Open() => new DirectoryInfo("/proc/self/fd").GetFiles().Count(fd => fd.LinkTarget == file);
+        var before = Open();
+
+        host.OnUi(() => TestApp.Service<IDataInfo>().GetKomprimierungsStatus());
+
+        Assert.Equal(before, Open());
+    }
+
     #endregion
 
     #region Sync and repairs (job 6)

@@ -13,7 +13,7 @@ namespace Stoercode.Logic.HelperClasses
 
         public bool GetKomprimierungsStatus()
         {
-            var database = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true);
+            using var database = new SQLiteConnection(_fileHelper.GetLocalFilePath(_appConstants.Get_LOCAL_FILEPATH_TO_STOERCODE_DB()), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true);
 
             try
             {
