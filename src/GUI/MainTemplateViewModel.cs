@@ -319,9 +319,21 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
     async partial void OnSelectedFilterChanged(string value)
     {
         //only update when real work was selected
-        if (value != "")
+        if (value != "" && !IsBusy)
         {
-            await SearchFilterAsync();
+            try
+            {
+                IsBusy = true;
+                await SearchFilterAsync();
+            }
+            catch (Exception ex)
+            {
+                DebugLogger.LogException(ex, nameof(OnSelectedFilterChanged));
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
     #endregion
@@ -435,7 +447,8 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
             List<LogoData> logodata = _databaseConnection.GetLocalTable().GetLogoData();
             if (logodata.Count > 0 && !string.IsNullOrEmpty(logodata[0].Content))
             {
-                CustomerLogo = ImageSource.FromStream(() => new MemoryStream(Convert.FromBase64String(logodata[0].Content)));
+                byte[] logo = Convert.FromBase64String(logodata[0].Content);
+                CustomerLogo = ImageSource.FromStream(() => new MemoryStream(logo));
             }
             else
             {
