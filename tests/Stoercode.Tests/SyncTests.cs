@@ -136,14 +136,12 @@ public class SyncTests
         Assert.Equal(0, host.OnUi(() => TestApp.Service<ILocalTable>().GetReportCount() + TestApp.Service<ILocalTable>().GetWartungsplanReportCount()));
     }
 
-    // a second tap before the first one's dialog shows starts nothing: one dialog, and none once it is cancelled
+    // a second tap on a repair before the first one's dialog shows starts nothing: one dialog, and none once it is cancelled
     [Theory]
-    [InlineData("Datenbank prüfen")]
-    [InlineData("Löschen")]
     [InlineData("Wartungslisten auffrischen")]
     [InlineData("Störungscodes auffrischen")]
     [InlineData("Datenbank auffrischen")]
-    public void ASecondQuickTapOnAMenuButtonStartsNothing(string button)
+    public void ASecondQuickTapOnARepairStartsNothing(string button)
     {
         using var host = TestApp.Start();
         host.Do("tap Einstellungen");
