@@ -1,5 +1,7 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
 using Microsoft.Maui.Networking;
 using SQLite;
 using Stoercode.API;
@@ -132,6 +134,42 @@ public class SyncTests
 
         Assert.True(DoAndSee(host, "answer Löschen", "Gelöschte Einträge: 2"), host.Render());
         Assert.Equal(0, host.OnUi(() => TestApp.Service<ILocalTable>().GetReportCount() + TestApp.Service<ILocalTable>().GetWartungsplanReportCount()));
+    }
+
+    // a second tap on a repair before the first one's dialog shows starts nothing: one dialog, and none once it is cancelled
+    [Theory]
+    [InlineData("Wartungslisten auffrischen")]
+    [InlineData("Störungscodes auffrischen")]
+    [InlineData("Datenbank auffrischen")]
+    public void ASecondQuickTapOnARepairStartsNothing(string button)
+    {
+        using var host = TestApp.Start();
+        host.Do("tap Einstellungen");
+
+        host.OnUi(() =>
+        {
+            var command = host.CurrentPage.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == button).Command;
+            command.Execute(null);
+            command.Execute(null);
+        });
+        host.WaitForIdle();
+
+        Assert.Equal(1, host.Dialogs.Count);
+        host.Do("answer 2");
+        Assert.Null(host.Dialog);
+    }
+
+    [Fact]
+    public void ReadingTheCompressionSettingLeavesNoConnectionOpen()
+    {
+        using var host = TestApp.Start();
+        var file = TestApp.Service<IFileHelper>().GetLocalFilePath("StoercodeDB.db");
+        int Open() => new DirectoryInfo("/proc/self/fd").GetFiles().Count(fd => fd.LinkTarget == file);
+        var before = Open();
+
+        host.OnUi(() => TestApp.Service<IDataInfo>().GetKomprimierungsStatus());
+
+        Assert.Equal(before, Open());
     }
 
     #endregion
