@@ -51,8 +51,8 @@ namespace Stoercode.Droid.Services
                 if ((int)Android.OS.Build.VERSION.SdkInt >= 26)
                 {
                     TimeSpan timeSpan = TimeSpan.FromSeconds(seconds);
-                    Android.OS.Vibrator vibratorOld = (Android.OS.Vibrator)Android.App.Application.Context.GetSystemService(Android.App.Application.VibratorService);
-                    vibratorOld.Vibrate(Android.OS.VibrationEffect.CreateOneShot((long)timeSpan.Milliseconds, 60));
+                    Android.OS.Vibrator vibrator = (Android.OS.Vibrator)Android.App.Application.Context.GetSystemService(Android.App.Application.VibratorService);
+                    vibrator.Vibrate(Android.OS.VibrationEffect.CreateOneShot(timeSpan.Milliseconds, 60));
                 }
                 else
                 {
