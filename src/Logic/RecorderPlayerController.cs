@@ -142,7 +142,7 @@ namespace Stoercode.Logic
                 {
                     _timeCounterInSeconds++;
 
-                    if (IsUserStoppedRecordingOrMaxTimeRecorded())
+                    if (IsRecordingOngoing())
                     {
                         _timeRecorded = TimeSpan.FromSeconds(_timeCounterInSeconds).ToString(_appConstants.Get_RECORDER_TIMER_TIME_FORMAT());
                         MessagingCenter.Send(this, "SetTimeRecorded", _timeRecorded);
@@ -166,7 +166,7 @@ namespace Stoercode.Logic
             }
         }
 
-        private bool IsUserStoppedRecordingOrMaxTimeRecorded()
+        private bool IsRecordingOngoing()
         {
             return !_userPressedStop && !(_timeCounterInSeconds == _appConstants.Get_MAX_RECORDING_TIME());
         }
@@ -245,7 +245,7 @@ namespace Stoercode.Logic
                 {
                     _timeCounterInSeconds--;
 
-                    if (IsUserPressedStopOrTimerIsDone())
+                    if (IsPlaybackOngoing())
                     {
                         _timeRecorded = TimeSpan.FromSeconds(_timeCounterInSeconds).ToString(_appConstants.Get_RECORDER_TIMER_TIME_FORMAT());
                         MessagingCenter.Send(this, "SetTimeRecorded", _timeRecorded);
@@ -272,7 +272,7 @@ namespace Stoercode.Logic
             }
         }
 
-        private bool IsUserPressedStopOrTimerIsDone()
+        private bool IsPlaybackOngoing()
         {
             return !_userPressedStop && _timeCounterInSeconds > -1;
         }
