@@ -145,7 +145,7 @@ namespace Stoercode.API
 
     void PlayRecording();
 
-    void PlayRecording(byte[] voiceAsBase64);
+    void PlayRecording(byte[] voiceAsByte);
 
     byte[] StopRecording();
 

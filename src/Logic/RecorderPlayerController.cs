@@ -101,7 +101,7 @@ namespace Stoercode.Logic
                     _savedTimeRecorded = _timeCounterInSeconds;
                 }
 
-                CreateBase64FromRecording(audioFile);
+                StoreRecording(audioFile);
             }
             catch(Exception ex)
             {
@@ -171,7 +171,7 @@ namespace Stoercode.Logic
             return !_userPressedStop && !(_timeCounterInSeconds == _appConstants.Get_MAX_RECORDING_TIME());
         }
 
-        private void CreateBase64FromRecording(byte[] audioFile)
+        private void StoreRecording(byte[] audioFile)
         {
             if (IsAudioFilePresentAndNotSameAsBefore(audioFile))
             {
