@@ -11,21 +11,21 @@ public class EqualityComparer : IEqualityComparer<IListableItem>
     /// <summary>
     ///     Method used to get the hashcode for a given object.
     /// </summary>
-    /// <param name="co">the object whose hashcode is retrieved.</param>
-    /// <returns>hashcode for object co.</returns>
-    public int GetHashCode(IListableItem co)
+    /// <param name="obj">the object whose hashcode is retrieved.</param>
+    /// <returns>hashcode for object obj.</returns>
+    public int GetHashCode(IListableItem obj)
     {
-        return co?.Id.GetHashCode() ?? 0;
+        return obj?.Id.GetHashCode() ?? 0;
     }
 
     /// <summary>
     ///     Method used to check if two objects are the same.
     /// </summary>
-    /// <param name="x1">First object to be tested.</param>
-    /// <param name="x2">Second object to be tested.</param>
+    /// <param name="x">First object to be tested.</param>
+    /// <param name="y">Second object to be tested.</param>
     /// <returns>Boolean defining whether the objects is the same or not.</returns>
-    public bool Equals(IListableItem x1, IListableItem x2)
+    public bool Equals(IListableItem x, IListableItem y)
     {
-        return x1.Id == x2.Id;
+        return x.Id == y.Id;
     }
 }
