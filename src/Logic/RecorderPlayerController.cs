@@ -101,7 +101,7 @@ namespace Stoercode.Logic
                     _savedTimeRecorded = _timeCounterInSeconds;
                 }
 
-                CreateBase64FromRecording(audioFile);
+                StoreRecording(audioFile);
             }
             catch(Exception ex)
             {
@@ -142,7 +142,7 @@ namespace Stoercode.Logic
                 {
                     _timeCounterInSeconds++;
 
-                    if (IsUserStoppedRecordingOrMaxTimeRecorded())
+                    if (IsRecordingOngoing())
                     {
                         _timeRecorded = TimeSpan.FromSeconds(_timeCounterInSeconds).ToString(_appConstants.Get_RECORDER_TIMER_TIME_FORMAT());
                         MessagingCenter.Send(this, "SetTimeRecorded", _timeRecorded);
@@ -166,12 +166,12 @@ namespace Stoercode.Logic
             }
         }
 
-        private bool IsUserStoppedRecordingOrMaxTimeRecorded()
+        private bool IsRecordingOngoing()
         {
             return !_userPressedStop && !(_timeCounterInSeconds == _appConstants.Get_MAX_RECORDING_TIME());
         }
 
-        private void CreateBase64FromRecording(byte[] audioFile)
+        private void StoreRecording(byte[] audioFile)
         {
             if (IsAudioFilePresentAndNotSameAsBefore(audioFile))
             {
@@ -245,7 +245,7 @@ namespace Stoercode.Logic
                 {
                     _timeCounterInSeconds--;
 
-                    if (IsUserPressedStopOrTimerIsDone())
+                    if (IsPlaybackOngoing())
                     {
                         _timeRecorded = TimeSpan.FromSeconds(_timeCounterInSeconds).ToString(_appConstants.Get_RECORDER_TIMER_TIME_FORMAT());
                         MessagingCenter.Send(this, "SetTimeRecorded", _timeRecorded);
@@ -272,7 +272,7 @@ namespace Stoercode.Logic
             }
         }
 
-        private bool IsUserPressedStopOrTimerIsDone()
+        private bool IsPlaybackOngoing()
         {
             return !_userPressedStop && _timeCounterInSeconds > -1;
         }
