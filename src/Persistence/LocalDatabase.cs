@@ -206,7 +206,6 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetSortNumber(int wpID, int taskID)
         {
-            string path = _fileHelper.GetLocalFilePath("StoercodeDB.db");
             try
             {
                 return _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wpID && x.Task == taskID)!.Step;
@@ -277,7 +276,6 @@ namespace Stoercode.Persistence
 
         public List<IListableItem> Search(string title, int PID)
         {
-            DateTime myDateTime = DateTime.Now;
             List<IListableItem> result = new();
 
             List<Errorcode> errores = GetObjects(_dbConnection.Table<Errorcode>().Where(x => x.Label.ToLower().Contains(title.ToLower())).Take(50));
@@ -1051,7 +1049,6 @@ namespace Stoercode.Persistence
         {
             try
             {
-                string path = _fileHelper.GetLocalFilePath("StoercodeDB.db");
                 int wartungsPlan = _dbConnection.Table<WartungsplanToModel>().Where(w => w.KBCategoryId.Equals(id)).Select(w => w.Wp).FirstOrDefault();
                 _wartungsplanInfo.SetWartungsplanId(wartungsPlan);
                 var maxStep = _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wartungsPlan && x.Task > 0).Count();
