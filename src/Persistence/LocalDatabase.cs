@@ -224,8 +224,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public Wartungsplan GetWartungsplan(int id)
         {
-            Wartungsplan returnVal = _dbConnection.Table<Wartungsplan>().FirstOrDefault(x => x.Id == id);
-            return returnVal;
+            return _dbConnection.Table<Wartungsplan>().FirstOrDefault(x => x.Id == id);
         }
 
         /// <summary>
@@ -234,8 +233,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetMaxTasks(int wp)
         {
-            int returnVal = _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wp).Count();
-            return returnVal;
+            return _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wp).Count();
         }
 
         /// <summary>
@@ -244,8 +242,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetTaskID(int wp, int step)
         {
-            int returnVal = _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wp && x.Step == step).Task;
-            return returnVal;
+            return _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wp && x.Step == step).Task;
         }
 
         /// <summary>
@@ -254,14 +251,12 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public WartungsplanTask GetWartungsplanTasks(int taskid)
         {
-            WartungsplanTask returnVal = _dbConnection.Table<WartungsplanTask>().FirstOrDefault(x => x.Id == taskid);
-            return returnVal;
+            return _dbConnection.Table<WartungsplanTask>().FirstOrDefault(x => x.Id == taskid);
         }
 
         public List<WartungsplanToModel> GetWartungsplanToModels(int id)
         {
-            List<WartungsplanToModel> returnVal = new List<WartungsplanToModel>();
-            return returnVal;
+            return new List<WartungsplanToModel>();
         }
 
         /// <summary>
