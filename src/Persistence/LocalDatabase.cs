@@ -291,9 +291,9 @@ namespace Stoercode.Persistence
 
             foreach (Errorcode error in errores)
             {
-                foreach (var uer in lookupNavigationElementToErrorCodeRelation[error.Id])
+                foreach (var relation in lookupNavigationElementToErrorCodeRelation[error.Id])
                 {
-                    int id = uer.NavigationElementId;
+                    int id = relation.NavigationElementId;
                     while (id != 0)
                     {
                         if (id == PID) result.Add(error);
@@ -518,9 +518,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (AccessData cd in accessDatas)
+                        foreach (AccessData access in accessDatas)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(access);
                         }
                     });
                 }
@@ -537,9 +537,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (LogoData cd in logoDatas)
+                        foreach (LogoData logo in logoDatas)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(logo);
                         }
                     });
                 }
@@ -556,9 +556,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (VendorNote cd in vendorNotes)
+                        foreach (VendorNote note in vendorNotes)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(note);
                         }
                     });
                 }
@@ -575,9 +575,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (Manual cd in manuals)
+                        foreach (Manual manual in manuals)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(manual);
                         }
                     });
                 }
@@ -594,9 +594,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (SparepartData cd in spareparts)
+                        foreach (SparepartData sparepart in spareparts)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(sparepart);
                         }
                     });
                 }
