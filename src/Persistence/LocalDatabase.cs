@@ -688,8 +688,8 @@ namespace Stoercode.Persistence
         }
         public DateTime GetTimeOfLastUpdate()
         {
-            var tempString = _appConstants.Get_LAST_DATABASE_UPDATE();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_LAST_DATABASE_UPDATE();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
             if (element == null)
             {
                 return _appConstants.Get_DEFAULT_STARTING_TIME();
@@ -702,8 +702,8 @@ namespace Stoercode.Persistence
 
         public DateTime GetTimeOfLastUpdateQuestion()
         {
-            var tempString = _appConstants.Get_LAST_DATABASE_UPDATE_QUESTION();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_LAST_DATABASE_UPDATE_QUESTION();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
             if (element == null)
             {
                 return _appConstants.Get_DEFAULT_STARTING_TIME();
@@ -853,8 +853,8 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public long GetDatabaseUpdateInterval()
         {
-            var tempString = _appConstants.Get_DATABASE_UPDATE_INTERVAL();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_DATABASE_UPDATE_INTERVAL();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
             if (element != null)
             {
@@ -874,8 +874,8 @@ namespace Stoercode.Persistence
         {
             try
             {
-                var tempString = _appConstants.Get_DATABASE_UPDATE_KOMPRIMIERUNG();
-                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+                var keyName = _appConstants.Get_DATABASE_UPDATE_KOMPRIMIERUNG();
+                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
                 if (element == null)
                 {
@@ -908,16 +908,16 @@ namespace Stoercode.Persistence
 
         public string GetVersionNumber()
         {
-            var tempString = _appConstants.Get_DATABASE_VERSION();
-            return _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString))?.ConfigValue ?? "";
+            var keyName = _appConstants.Get_DATABASE_VERSION();
+            return _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName))?.ConfigValue ?? "";
         }
 
         public void UpgradeDatabase()
         {
             Task.Run(() =>
             {
-                var tempString = _appConstants.Get_DATABASE_VERSION();
-                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+                var keyName = _appConstants.Get_DATABASE_VERSION();
+                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
                 if ((element?.ConfigValue ?? "").Equals(_appConstants.Get_VERSION()))
                 {
