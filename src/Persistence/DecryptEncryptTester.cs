@@ -39,8 +39,8 @@ namespace Stoercode.Persistence
                 using (ICryptoTransform transform = cryptoServiceProvider.CreateDecryptor(key, IV))
                 {
                     using CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Read);
-                    using StreamReader streamWriter = new StreamReader(cryptoStream);
-                    result = streamWriter.ReadToEnd();
+                    using StreamReader streamReader = new StreamReader(cryptoStream);
+                    result = streamReader.ReadToEnd();
                 }
             }
             cryptoServiceProvider.Clear();
