@@ -379,7 +379,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
 
     public List<WartungsplanStep> GetWartungsplanStepFromApi(DateTime since, DateTime until, int limit, int offset, string initialisationVector) {
 
-        var wartungsplanList = new List<WartungsplanStep>();
+        var stepList = new List<WartungsplanStep>();
 
         try {
             var kvpList = new List<KeyValuePair<string, string>>();
@@ -399,7 +399,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
 
                 if (!result.Equals("")) {
                     result = document.RootElement;
-                    wartungsplanList = JsonSerializer.Deserialize<List<WartungsplanStep>>(result.GetProperty("result"), options);
+                    stepList = JsonSerializer.Deserialize<List<WartungsplanStep>>(result.GetProperty("result"), options);
                 }
             }
 
@@ -407,7 +407,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
             DebugLogger.LogException(e, "GetWartungsplanStepFromApi");
         }
 
-        return wartungsplanList;
+        return stepList;
     }
 
     public int GetWartungsplanStepCountTotalFromApi() {
@@ -443,7 +443,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
 
     public List<WartungsplanTask> GetWartungsplanTaskFromApi(DateTime since, DateTime until, int limit, int offset, string initialisationVector) {
 
-        var wartungsplanList = new List<WartungsplanTask>();
+        var taskList = new List<WartungsplanTask>();
 
         try {
             var kvpList = new List<KeyValuePair<string, string>>();
@@ -463,7 +463,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
 
                 if (!result.Equals("")) {
                     result = document.RootElement;
-                    wartungsplanList = JsonSerializer.Deserialize<List<WartungsplanTask>>(result.GetProperty("result"), options);
+                    taskList = JsonSerializer.Deserialize<List<WartungsplanTask>>(result.GetProperty("result"), options);
                 }
             }
 
@@ -471,7 +471,7 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
             DebugLogger.LogException(e, "GetWartungsplanTaskFromApi");
         }
 
-        return wartungsplanList;
+        return taskList;
     }
 
     public int GetWartungsplanTaskCountTotalFromApi() {
