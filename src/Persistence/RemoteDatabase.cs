@@ -641,8 +641,8 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
         try {
             var kvpList = new List<KeyValuePair<string, string>> {
                 new KeyValuePair<string, string>("action", "getNavigationElements"),
-                new KeyValuePair<string, string>("limit", limit.ToString() ?? ""),
-                new KeyValuePair<string, string>("offset", offset.ToString() ?? ""),
+                new KeyValuePair<string, string>("limit", limit.ToString()),
+                new KeyValuePair<string, string>("offset", offset.ToString()),
             };
 
             var response = PostToServer(kvpList);
@@ -735,8 +735,8 @@ public class RemoteDatabase : IRemoteTable, IAuthenficationServer {
         try {
             var kvpList = new List<KeyValuePair<string, string>> {
                 new KeyValuePair<string, string>("action", "getNavigationToErrorcode"),
-                new KeyValuePair<string, string>("limit", limit.ToString() ?? ""),
-                new KeyValuePair<string, string>("offset", offset.ToString() ?? ""),
+                new KeyValuePair<string, string>("limit", limit.ToString()),
+                new KeyValuePair<string, string>("offset", offset.ToString()),
             };
 
             var response = PostToServer(kvpList);
