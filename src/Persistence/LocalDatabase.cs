@@ -206,7 +206,6 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetSortNumber(int wpID, int taskID)
         {
-            string path = _fileHelper.GetLocalFilePath("StoercodeDB.db");
             try
             {
                 return _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wpID && x.Task == taskID)!.Step;
@@ -225,8 +224,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public Wartungsplan GetWartungsplan(int id)
         {
-            Wartungsplan returnVal = _dbConnection.Table<Wartungsplan>().FirstOrDefault(x => x.Id == id);
-            return returnVal;
+            return _dbConnection.Table<Wartungsplan>().FirstOrDefault(x => x.Id == id);
         }
 
         /// <summary>
@@ -235,8 +233,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetMaxTasks(int wp)
         {
-            int returnVal = _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wp).Count();
-            return returnVal;
+            return _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wp).Count();
         }
 
         /// <summary>
@@ -245,8 +242,7 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public int GetTaskID(int wp, int step)
         {
-            int returnVal = _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wp && x.Step == step).Task;
-            return returnVal;
+            return _dbConnection.Table<WartungsplanStep>().FirstOrDefault(x => x.Wp == wp && x.Step == step).Task;
         }
 
         /// <summary>
@@ -255,14 +251,12 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public WartungsplanTask GetWartungsplanTasks(int taskid)
         {
-            WartungsplanTask returnVal = _dbConnection.Table<WartungsplanTask>().FirstOrDefault(x => x.Id == taskid);
-            return returnVal;
+            return _dbConnection.Table<WartungsplanTask>().FirstOrDefault(x => x.Id == taskid);
         }
 
         public List<WartungsplanToModel> GetWartungsplanToModels(int id)
         {
-            List<WartungsplanToModel> returnVal = new List<WartungsplanToModel>();
-            return returnVal;
+            return new List<WartungsplanToModel>();
         }
 
         /// <summary>
@@ -277,7 +271,6 @@ namespace Stoercode.Persistence
 
         public List<IListableItem> Search(string title, int PID)
         {
-            DateTime myDateTime = DateTime.Now;
             List<IListableItem> result = new();
 
             List<Errorcode> errores = GetObjects(_dbConnection.Table<Errorcode>().Where(x => x.Label.ToLower().Contains(title.ToLower())).Take(50));
@@ -298,9 +291,9 @@ namespace Stoercode.Persistence
 
             foreach (Errorcode error in errores)
             {
-                foreach (var uer in lookupNavigationElementToErrorCodeRelation[error.Id])
+                foreach (var relation in lookupNavigationElementToErrorCodeRelation[error.Id])
                 {
-                    int id = uer.NavigationElementId;
+                    int id = relation.NavigationElementId;
                     while (id != 0)
                     {
                         if (id == PID) result.Add(error);
@@ -525,9 +518,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (AccessData cd in accessDatas)
+                        foreach (AccessData access in accessDatas)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(access);
                         }
                     });
                 }
@@ -544,9 +537,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (LogoData cd in logoDatas)
+                        foreach (LogoData logo in logoDatas)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(logo);
                         }
                     });
                 }
@@ -563,9 +556,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (VendorNote cd in vendorNotes)
+                        foreach (VendorNote note in vendorNotes)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(note);
                         }
                     });
                 }
@@ -582,9 +575,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (Manual cd in manuals)
+                        foreach (Manual manual in manuals)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(manual);
                         }
                     });
                 }
@@ -601,9 +594,9 @@ namespace Stoercode.Persistence
                 {
                     _dbConnection.RunInTransaction(() =>
                     {
-                        foreach (SparepartData cd in spareparts)
+                        foreach (SparepartData sparepart in spareparts)
                         {
-                            _dbConnection.InsertOrReplace(cd);
+                            _dbConnection.InsertOrReplace(sparepart);
                         }
                     });
                 }
@@ -695,8 +688,8 @@ namespace Stoercode.Persistence
         }
         public DateTime GetTimeOfLastUpdate()
         {
-            var tempString = _appConstants.Get_LAST_DATABASE_UPDATE();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_LAST_DATABASE_UPDATE();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
             if (element == null)
             {
                 return _appConstants.Get_DEFAULT_STARTING_TIME();
@@ -709,8 +702,8 @@ namespace Stoercode.Persistence
 
         public DateTime GetTimeOfLastUpdateQuestion()
         {
-            var tempString = _appConstants.Get_LAST_DATABASE_UPDATE_QUESTION();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_LAST_DATABASE_UPDATE_QUESTION();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
             if (element == null)
             {
                 return _appConstants.Get_DEFAULT_STARTING_TIME();
@@ -860,8 +853,8 @@ namespace Stoercode.Persistence
         /// <returns></returns>
         public long GetDatabaseUpdateInterval()
         {
-            var tempString = _appConstants.Get_DATABASE_UPDATE_INTERVAL();
-            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+            var keyName = _appConstants.Get_DATABASE_UPDATE_INTERVAL();
+            ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
             if (element != null)
             {
@@ -881,8 +874,8 @@ namespace Stoercode.Persistence
         {
             try
             {
-                var tempString = _appConstants.Get_DATABASE_UPDATE_KOMPRIMIERUNG();
-                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+                var keyName = _appConstants.Get_DATABASE_UPDATE_KOMPRIMIERUNG();
+                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
                 if (element == null)
                 {
@@ -915,16 +908,16 @@ namespace Stoercode.Persistence
 
         public string GetVersionNumber()
         {
-            var tempString = _appConstants.Get_DATABASE_VERSION();
-            return _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString))?.ConfigValue ?? "";
+            var keyName = _appConstants.Get_DATABASE_VERSION();
+            return _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName))?.ConfigValue ?? "";
         }
 
         public void UpgradeDatabase()
         {
             Task.Run(() =>
             {
-                var tempString = _appConstants.Get_DATABASE_VERSION();
-                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(tempString));
+                var keyName = _appConstants.Get_DATABASE_VERSION();
+                ConfigDataElement element = _dbConnection.Table<ConfigDataElement>().FirstOrDefault(element => element.ConfigKeyName.Equals(keyName));
 
                 if ((element?.ConfigValue ?? "").Equals(_appConstants.Get_VERSION()))
                 {
@@ -1051,7 +1044,6 @@ namespace Stoercode.Persistence
         {
             try
             {
-                string path = _fileHelper.GetLocalFilePath("StoercodeDB.db");
                 int wartungsPlan = _dbConnection.Table<WartungsplanToModel>().Where(w => w.KBCategoryId.Equals(id)).Select(w => w.Wp).FirstOrDefault();
                 _wartungsplanInfo.SetWartungsplanId(wartungsPlan);
                 var maxStep = _dbConnection.Table<WartungsplanStep>().Where(x => x.Wp == wartungsPlan && x.Task > 0).Count();
