@@ -52,6 +52,6 @@ namespace Stoercode.API
 
         bool GetIsMediaPickerNotInProgress();
 
-        void SetIsMediaPickerNotInProgress(bool isInProgress);
+        void SetIsMediaPickerNotInProgress(bool isNotInProgress);
     }
 }

@@ -309,7 +309,7 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
                 var newPlace = GetNextFreeImageIndex();
 
                 CheckAndResetIfPictureIsSet(index);
-                SetPictureAndFilePathAsync(index, file);
+                SetPictureAndFilePath(index, file);
             }
             catch (Exception e)
             {
@@ -323,12 +323,12 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
     {
         try
         {
-            FileResult d = await MediaPicker.Default.PickPhotoAsync();
-            if (d != null)
+            FileResult photo = await MediaPicker.Default.PickPhotoAsync();
+            if (photo != null)
             {
                 await using var loadingDisposer = await _loadingService.Show("Lade...");
                 
-                string compressedFilePath = await ProcessAndSaveImageAsync(d);
+                string compressedFilePath = await ProcessAndSaveImageAsync(photo);
                 file = new FileResult(compressedFilePath)
                 {
                     ContentType = "image/jpeg"
@@ -423,12 +423,12 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
     {
         try
         {
-            FileResult d = await MediaPicker.Default.CapturePhotoAsync();
-            if (d != null)
+            FileResult photo = await MediaPicker.Default.CapturePhotoAsync();
+            if (photo != null)
             {
                 await using var loadingDisposer = await _loadingService.Show("Lade...");
 
-                string compressedFilePath = await ProcessAndSaveImageAsync(d);
+                string compressedFilePath = await ProcessAndSaveImageAsync(photo);
                 file = new FileResult(compressedFilePath)
                 {
                     ContentType = "image/jpeg"
@@ -459,7 +459,7 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
         return 1;
     }
 
-    void SetPictureAndFilePathAsync(int index, FileResult file)
+    void SetPictureAndFilePath(int index, FileResult file)
     {
         switch (index)
         {
@@ -506,9 +506,9 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
         return _mediaPickerNotInProgress;
     }
 
-    public void SetIsMediaPickerNotInProgress(bool isInProgress)
+    public void SetIsMediaPickerNotInProgress(bool isNotInProgress)
     {
-        _mediaPickerNotInProgress = isInProgress;
+        _mediaPickerNotInProgress = isNotInProgress;
     }
 
     public void ClearContentAndSetInfosToSend()
