@@ -60,7 +60,7 @@ namespace Stoercode.API
 
     System.Collections.Generic.List<string> AddBreadCrump(INavigator.NavigatableViewModel viewmodel);
 
-    System.Collections.Generic.List<string> AddBreadCrump(string Index);
+    System.Collections.Generic.List<string> AddBreadCrump(string crumb);
 
     System.Collections.Generic.List<string> RemoveBreadCrump();
 

@@ -107,9 +107,9 @@ public class NavigationInfo : INavigationInfo
         return _breadcrump;
     }
 
-    public List<string> AddBreadCrump(string Index)
+    public List<string> AddBreadCrump(string crumb)
     {
-        _breadcrump.Add(Index.ToString());
+        _breadcrump.Add(crumb);
         return _breadcrump;
     }
 
@@ -182,9 +182,9 @@ public class NavigationInfo : INavigationInfo
             var parentID = _databaseConnection.GetLocalTable().GetParentIdErrorCodes(_activeelementid);
             while (parentID > 0)
             {
-                var (item1, item2) = _databaseConnection.GetLocalTable().GetNavigationElement(parentID);
-                parentID = item1;
-                _breadcrumpFromSearch.Add("#:i>" + item2);
+                var (nextParentId, label) = _databaseConnection.GetLocalTable().GetNavigationElement(parentID);
+                parentID = nextParentId;
+                _breadcrumpFromSearch.Add("#:i>" + label);
             }
 
             _breadcrumpFromSearch.Reverse();
@@ -206,9 +206,9 @@ public class NavigationInfo : INavigationInfo
             var parentID = _databaseConnection.GetLocalTable().GetParentIdErrorCodes(_activeelementid);
             while (parentID > 0)
             {
-                var (item1, item2) = _databaseConnection.GetLocalTable().GetNavigationElement(parentID);
-                parentID = item1;
-                _breadcrumpFromSearch.Add(item2);
+                var (nextParentId, label) = _databaseConnection.GetLocalTable().GetNavigationElement(parentID);
+                parentID = nextParentId;
+                _breadcrumpFromSearch.Add(label);
             }
 
             _breadcrumpFromSearch.Reverse();
