@@ -98,7 +98,7 @@ namespace Stoercode.Logic
         /// Only the repair methods assign it the default starting time; until one of them runs it
         /// keeps default(DateTime), which is DateTime.MinValue.
         /// </summary>
-        private DateTime startpointErrorCodes;
+        private DateTime startpointFullReload;
         /// <summary>
         /// Upper bound of every download window. It is fixed when the instance is built, so an
         /// instance kept alive past midnight still ends its windows at the midnight that followed
@@ -226,7 +226,7 @@ namespace Stoercode.Logic
         {
             try
             {
-                if (CheckIfIsFirstProgrammStart() && !CheckHasTodayUpdateDone() && CheckIfItIsTimeForAnAutoUpdate()
+                if (CheckIfIsNotFirstProgrammStart() && !CheckHasTodayUpdateDone() && CheckIfItIsTimeForAnAutoUpdate()
                     && Connectivity.Current.ConnectionProfiles.Contains(ConnectionProfile.WiFi))
                 {
                     // The question time is renewed before the sequence starts, so a second call
@@ -263,7 +263,7 @@ namespace Stoercode.Logic
                     // Gives the maintenance-plan downloads and the logo download below a window
                     // that begins at the default starting time. The other kinds still take their
                     // start from GetRightDateForDBUpdate.
-                    startpointErrorCodes = _appConstants.Get_DEFAULT_STARTING_TIME();
+                    startpointFullReload = _appConstants.Get_DEFAULT_STARTING_TIME();
 
                     UpdateNavigationElements();
                     UpdateNavigationElementsToErrorcodes();
@@ -278,7 +278,7 @@ namespace Stoercode.Logic
                     UpdateManuals(endpoint);
                     UpdateDocuments(endpoint);
                     UpdateSparepartData(endpoint);
-                    UpdateLogoData(startpointErrorCodes, endpoint);
+                    UpdateLogoData(startpointFullReload, endpoint);
                     UpdateWartungsplan(endpoint);
                     UpdateWartungsplanStep(endpoint);
                     UpdateWartungsplanTask(endpoint);
@@ -326,7 +326,7 @@ namespace Stoercode.Logic
                 {
                     _databaseConnection.GetLocalTable().ResetWartungsplanTables();
 
-                    startpointErrorCodes = _appConstants.Get_DEFAULT_STARTING_TIME();
+                    startpointFullReload = _appConstants.Get_DEFAULT_STARTING_TIME();
 
                     UpdateWartungsplan(endpoint);
                     UpdateWartungsplanStep(endpoint);
@@ -356,7 +356,7 @@ namespace Stoercode.Logic
                 {
                     _databaseConnection.GetLocalTable().ResetErrorCodeTables();
 
-                    startpointErrorCodes = _appConstants.Get_DEFAULT_STARTING_TIME();
+                    startpointFullReload = _appConstants.Get_DEFAULT_STARTING_TIME();
 
                     UpdateErrorcodes(endpoint, true);
                 }
@@ -383,9 +383,9 @@ namespace Stoercode.Logic
                 {
                     _databaseConnection.GetLocalTable().ResetLogoTables();
 
-                    startpointErrorCodes = _appConstants.Get_DEFAULT_STARTING_TIME();
+                    startpointFullReload = _appConstants.Get_DEFAULT_STARTING_TIME();
 
-                    UpdateLogoData(startpointErrorCodes, endpoint);
+                    UpdateLogoData(startpointFullReload, endpoint);
                 }
             }
             catch (Exception ex)
@@ -1077,7 +1077,7 @@ namespace Stoercode.Logic
             SetProgressBarProgress(87);
             MessagingCenter.Send<UpdatePageController, double>(this, "SetProgressBarProgress", 87);
             // The four maintenance-plan downloads below take their start from
-            // startpointErrorCodes, not from startpoint.
+            // startpointFullReload, not from startpoint.
             if (_isWartungsTablesSomethingNew)
             {
                 step(_appConstants.Get_UPDATING_SERVICE_PLANS());
@@ -1532,7 +1532,7 @@ namespace Stoercode.Logic
         }
 
         /// <summary>
-        /// Uses startpointErrorCodes as the window start. Part two and both repair methods call the
+        /// Uses startpointFullReload as the window start. Part two and both repair methods call the
         /// four maintenance-plan downloads in this order: plans, steps, tasks, model links.
         /// </summary>
         private void UpdateWartungsplan(DateTime endpoint)
@@ -1545,7 +1545,7 @@ namespace Stoercode.Logic
                 List<Wartungsplan> wartungsplans;
                 do
                 {
-                    wartungsplans = _databaseConnection.GetRemoteTable().GetWartungsplanFromApi(startpointErrorCodes, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
+                    wartungsplans = _databaseConnection.GetRemoteTable().GetWartungsplanFromApi(startpointFullReload, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
                     _databaseConnection.GetLocalTable().InsertWartungsplanDataAsync(wartungsplans);
                     limit += DATA_LIMIT;
                     length += wartungsplans.Count;
@@ -1572,7 +1572,7 @@ namespace Stoercode.Logic
                 List<WartungsplanStep> wartungsplanSteps;
                 do
                 {
-                    wartungsplanSteps = _databaseConnection.GetRemoteTable().GetWartungsplanStepFromApi(startpointErrorCodes, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
+                    wartungsplanSteps = _databaseConnection.GetRemoteTable().GetWartungsplanStepFromApi(startpointFullReload, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
                     _databaseConnection.GetLocalTable().InsertWartungsplanStepDataAsync(wartungsplanSteps);
                     limit += DATA_LIMIT;
                     length += wartungsplanSteps.Count;
@@ -1599,7 +1599,7 @@ namespace Stoercode.Logic
                 List<WartungsplanTask> wartungsplanTasks;
                 do
                 {
-                    wartungsplanTasks = _databaseConnection.GetRemoteTable().GetWartungsplanTaskFromApi(startpointErrorCodes, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
+                    wartungsplanTasks = _databaseConnection.GetRemoteTable().GetWartungsplanTaskFromApi(startpointFullReload, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
                     _databaseConnection.GetLocalTable().InsertWartungsplanTaskDataAsync(wartungsplanTasks);
                     limit += DATA_LIMIT;
                     length += wartungsplanTasks.Count;
@@ -1626,7 +1626,7 @@ namespace Stoercode.Logic
                 List<WartungsplanToModel> wartungsplanToModels;
                 do
                 {
-                    wartungsplanToModels = _databaseConnection.GetRemoteTable().GetWartungsplanToModelFromApi(startpointErrorCodes, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
+                    wartungsplanToModels = _databaseConnection.GetRemoteTable().GetWartungsplanToModelFromApi(startpointFullReload, endpoint, DATA_LIMIT, limit, _securityService.GenerateSalt());
                     _databaseConnection.GetLocalTable().InsertWartungsplanToModelDataAsync(wartungsplanToModels);
                     limit += DATA_LIMIT;
                     length += wartungsplanToModels.Count;
@@ -1749,12 +1749,12 @@ namespace Stoercode.Logic
         {
             // The interval is added as ticks of 100 ns. An interval of 36,000,000,000 ticks is one
             // hour, so a question stored at 09:00 allows the next auto update after 10:00.
-            var timeLeac = _databaseConnection.GetLocalTable().GetDatabaseUpdateInterval();
+            var updateInterval = _databaseConnection.GetLocalTable().GetDatabaseUpdateInterval();
 
-            return _databaseConnection.GetLocalTable().GetTimeOfLastUpdateQuestion().AddTicks(timeLeac);
+            return _databaseConnection.GetLocalTable().GetTimeOfLastUpdateQuestion().AddTicks(updateInterval);
         }
 
-        private bool CheckIfIsFirstProgrammStart()
+        private bool CheckIfIsNotFirstProgrammStart()
         {
             // True when the local error-code count is above 0, so an empty database never starts
             // an auto update.
