@@ -14,7 +14,7 @@ public class MaxHeightWindthHelper : IMaxHeightWindthHelper
         var density = mainDisplayInfo.Density;
         var widthScaled = width / density;
         var heightScaled = height / density;
-        var heightPlus = heightScaled * 0.8;
-        return isHeight ? heightPlus : widthScaled;
+        var maxHeight = heightScaled * 0.8;
+        return isHeight ? maxHeight : widthScaled;
     }
 }
