@@ -165,11 +165,11 @@ public partial class VisibleTextfield : IValueConverter
 
 	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 	{
-		string imageName = (string)value;
+		string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(imageName, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "textfield")
+		if (cleanValue == "textfield")
 			return "True";
 
 		return "False";
@@ -188,11 +188,11 @@ public partial class VisibleIntegerfield : IValueConverter
 
 	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 	{
-		string imageName = (string)value;
+		string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(imageName, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "integerfield")
+		if (cleanValue == "integerfield")
 			return "True";
 
 		return "False";
@@ -213,9 +213,9 @@ public partial class VisibleRangeslider : IValueConverter
     {
 		 string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(visibleType, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "rangeslider")
+		if (cleanValue == "rangeslider")
 			return "True";
 
 		return "False";
@@ -259,9 +259,9 @@ public partial class VisibleDropdown : IValueConverter
 	{
 		string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(visibleType, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "dropdown")
+		if (cleanValue == "dropdown")
 			return "True";
 
 		return "False";
@@ -282,9 +282,9 @@ public partial class VisibleHelpButton : IValueConverter
 	{
 		string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(visibleType, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "")
+		if (cleanValue == "")
 			return "False";
 
 		return "True";
@@ -304,9 +304,9 @@ public partial class VisibleHinweistext : IValueConverter
 	{
 		string visibleType = (string)value;
 
-		var img2 = ReplaceZero().Replace(visibleType, "");
+		var cleanValue = ReplaceZero().Replace(visibleType, "");
 
-		if (img2 == "hinweistext")
+		if (cleanValue == "hinweistext")
 			return "True";
 
 		return "False";
@@ -326,9 +326,9 @@ public partial class CheckboxConverter : IValueConverter
 	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         string[] vals = (parameter as string).Split('|');
-		string imageName = (string)value;
+		string controlValues = (string)value;
 
-        var img2 = ReplaceZero().Replace(imageName, "");
+        var cleanValue = ReplaceZero().Replace(controlValues, "");
 
         var ID = vals[0];
 
@@ -337,7 +337,7 @@ public partial class CheckboxConverter : IValueConverter
 
         try
         {
-			JsonElement root = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(imageName) + "}").RootElement;
+			JsonElement root = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(controlValues) + "}").RootElement;
 
 			if (root.TryGetProperty("step", out JsonElement Names))
 			{
