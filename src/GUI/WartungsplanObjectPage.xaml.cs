@@ -1,6 +1,6 @@
 namespace Stoercode.GUI;
-[global::Microsoft.Maui.Controls.Xaml.XamlCompilation(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
-public partial class WartungsplanObjectPage : global::Microsoft.Maui.Controls.ContentPage
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class WartungsplanObjectPage : ContentPage
 {
 	
 	      
