@@ -414,14 +414,14 @@ namespace Stoercode.GUI
         private string BreadCrumpToString()
         {
             IEnumerable<string> breadCrump = _navigationInfo.GetBreadCrump();
-            bool breadCrumEmpty = false;
+            bool breadCrumpHasItems = false;
 
             foreach (var item in breadCrump)
             {
-                breadCrumEmpty = true;
+                breadCrumpHasItems = true;
             }
 
-            if (!breadCrumEmpty)
+            if (!breadCrumpHasItems)
             {
                 breadCrump = _navigationInfo.GetBreadCrumpFromSearch();
             }

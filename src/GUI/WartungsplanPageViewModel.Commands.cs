@@ -311,8 +311,8 @@ namespace Stoercode.GUI
         [RelayCommand]
         private void Integerfeld_ValueChanged(TextChangedEventArgs args)
         {
-            var gary = Convert.ToString(args.NewTextValue).Replace(",", ".");
-            CheckResult("wert:" + gary);
+            var wert = Convert.ToString(args.NewTextValue).Replace(",", ".");
+            CheckResult("wert:" + wert);
             InputValue = string.Format("{0}|{1}|{2}|{3}|{4}|{5}",
                            _wartungsplanInfo.GetWartungsplanId(),
                            ActualTask.ID,

@@ -18,7 +18,7 @@ namespace Stoercode.GUI
         private int GetCheckWertFromJSON(string optionField, string json, string istWert)
         {
             int Status = -1;
-            int MultiErrorCount = 0;
+            int MultiCheckedCount = 0;
             string Step = "";
 
             if (json != "2")
@@ -75,7 +75,7 @@ namespace Stoercode.GUI
                             soll[i] = 0;
                         }
                     }
-                    MultiErrorCount = MultiCheckIst.Sum();
+                    MultiCheckedCount = MultiCheckIst.Sum();
                     if (soll.SequenceEqual(MultiCheckIst))
                     {
                         Status = 1;
@@ -148,15 +148,15 @@ namespace Stoercode.GUI
                     else
                     {
                         var myList = Step.Split(',').ToList();
-                        string soll = istWert.Trim().ToLower();
+                        string ist = istWert.Trim().ToLower();
                         if (myList.Count > 0)
                         {
                             foreach (var val in myList)
                             {
-                                string less = val.Trim().ToLower();
-                                if (less != "")
+                                string erlaubt = val.Trim().ToLower();
+                                if (erlaubt != "")
                                 {
-                                    if (less == soll)
+                                    if (erlaubt == ist)
                                     {
                                         Status = 1;
                                         break;
@@ -198,8 +198,8 @@ namespace Stoercode.GUI
                                 DebugLogger.LogException(ex, "WartungsplanPageViewModel.GetCheckWertFromJSON");
                             }
 
-                            using var count = JsonDocument.Parse(json);
-                            var root2 = count.RootElement;
+                            using var countDoc = JsonDocument.Parse(json);
+                            var root2 = countDoc.RootElement;
                             int max = root2.GetArrayLength() / 3;
 
                             var listNumber = new List<Model.NumberLogic>();
@@ -529,7 +529,7 @@ namespace Stoercode.GUI
             {
                 if (optionField == "multicheckbox")
                 {
-                    if (MultiErrorCount == 0)
+                    if (MultiCheckedCount == 0)
                     {
                         Status2 = -1;
                     }

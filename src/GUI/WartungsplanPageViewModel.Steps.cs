@@ -578,7 +578,7 @@ namespace Stoercode.GUI
             {
                 JsonElement _doc = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(data) + "}").RootElement;
 
-                StringToListConverter _converter = new()
+                StringToListConverter _listConverter = new()
                 {
                     SplitOptions = StringSplitOptions.TrimEntries,
                     Separator = ","
@@ -594,7 +594,7 @@ namespace Stoercode.GUI
                             {
                                 if (element.GetProperty("name").ToString().StartsWith("dropdownoption"))
                                 {
-                                    _commaList = _converter.ConvertFrom(element.GetProperty("val").ToString(), null, null).ToList();
+                                    _commaList = _listConverter.ConvertFrom(element.GetProperty("val").ToString(), null, null).ToList();
                                     break;
                                 }
                             }
@@ -609,11 +609,11 @@ namespace Stoercode.GUI
 
             foreach (string _entry in _commaList)
             {
-                DropDownEntry _entries = new()
+                DropDownEntry _dropDownEntry = new()
                 {
                     Name = _entry
                 };
-                DropDownData.Add(_entries);
+                DropDownData.Add(_dropDownEntry);
             }
         }
 
