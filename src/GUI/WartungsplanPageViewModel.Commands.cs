@@ -297,13 +297,13 @@ namespace Stoercode.GUI
         {
             if (SelectedDropdownIndex >= 0)
             {
-                CheckResult(DropDownData[SelectedDropdownIndex].Name.ToString());
+                CheckResult(DropDownData[SelectedDropdownIndex].Name);
                 InputValue = string.Format("{0}|{1}|{2}|{3}|{4}|{5}",
                                            _wartungsplanInfo.GetWartungsplanId(),
                                            ActualTask.ID,
                                            ActualTask.SortID,
                                            "InputValueDropDown",
-                                           DropDownData[SelectedDropdownIndex].Name.ToString(),
+                                           DropDownData[SelectedDropdownIndex].Name,
                                            TaskCheckText);
             }
         }
@@ -311,14 +311,14 @@ namespace Stoercode.GUI
         [RelayCommand]
         private void Integerfeld_ValueChanged(TextChangedEventArgs args)
         {
-            var wert = Convert.ToString(args.NewTextValue).Replace(",", ".");
+            var wert = args.NewTextValue.Replace(",", ".");
             CheckResult("wert:" + wert);
             InputValue = string.Format("{0}|{1}|{2}|{3}|{4}|{5}",
                            _wartungsplanInfo.GetWartungsplanId(),
                            ActualTask.ID,
                            ActualTask.SortID,
                            "InputValueIntegerFeld",
-                           Convert.ToString(args.NewTextValue),
+                           args.NewTextValue,
                            TaskCheckText);
 
         }

@@ -336,7 +336,6 @@ namespace Stoercode.GUI
                     }
                     intKat = intKat.Remove(intKat.Length - 1);
                     var katIstWert = istWert.Replace("wert:", "").Trim();
-                    katIstWert = $"{katIstWert}";
                     return (intKat, katIstWert);
                 }
                 //SLIDER FIELD 

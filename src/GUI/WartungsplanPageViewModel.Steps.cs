@@ -330,8 +330,7 @@ namespace Stoercode.GUI
                 int index = -1;
                 SliderLabelValue = "";
 
-                InputValues _suchResult = new();
-                _suchResult = InputValues.FirstOrDefault(x => x.wpID == WpID && x.taskID == _taskId && x.stepID == _sortId);
+                InputValues _suchResult = InputValues.FirstOrDefault(x => x.wpID == WpID && x.taskID == _taskId && x.stepID == _sortId);
                 if (_suchResult != null)
                 {
                     SetMetaInfoTask(_wartungsplanTask, _sortId);
@@ -764,8 +763,7 @@ namespace Stoercode.GUI
 
                 // Save or override results in memory
                 int _index = -1;
-                TestResult _suchResult = new();
-                _suchResult = TestReport.FirstOrDefault(x => x.wpID == _wartungsplanInfo.GetWartungsplanId() && x.taskID == ActualTask.ID && x.sortID == ActualTask.SortID);
+                TestResult _suchResult = TestReport.FirstOrDefault(x => x.wpID == _wartungsplanInfo.GetWartungsplanId() && x.taskID == ActualTask.ID && x.sortID == ActualTask.SortID);
                 if (_suchResult != null) { _index = TestReport.IndexOf(_suchResult); }
                 if (_index != -1) { TestReport[_index] = _result; }
                 else { TestReport.Add(_result); }
