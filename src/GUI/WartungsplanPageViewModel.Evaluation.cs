@@ -513,16 +513,16 @@ namespace Stoercode.GUI
                 Status = 2;
             }
 
-            var Status2 = -1;
+            var ShownStatus = -1;
             if (optionField != "multicheckbox")
             {
                 if ((Status == 0) && (istWert == ""))
                 {
-                    Status2 = -1;
+                    ShownStatus = -1;
                 }
                 else
                 {
-                    Status2 = Status;
+                    ShownStatus = Status;
                 }
             }
             else
@@ -531,16 +531,16 @@ namespace Stoercode.GUI
                 {
                     if (MultiCheckedCount == 0)
                     {
-                        Status2 = -1;
+                        ShownStatus = -1;
                     }
                     else
                     {
-                        Status2 = Status;
+                        ShownStatus = Status;
                     }
                 }
             }
 
-            SetStatus(Status2);
+            SetStatus(ShownStatus);
 
             return Status;
         }       
