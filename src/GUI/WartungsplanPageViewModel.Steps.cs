@@ -330,8 +330,7 @@ namespace Stoercode.GUI
                 int index = -1;
                 SliderLabelValue = "";
 
-                InputValues _suchResult = new();
-                _suchResult = InputValues.FirstOrDefault(x => x.wpID == WpID && x.taskID == _taskId && x.stepID == _sortId);
+                InputValues _suchResult = InputValues.FirstOrDefault(x => x.wpID == WpID && x.taskID == _taskId && x.stepID == _sortId);
                 if (_suchResult != null)
                 {
                     SetMetaInfoTask(_wartungsplanTask, _sortId);
@@ -578,7 +577,7 @@ namespace Stoercode.GUI
             {
                 JsonElement _doc = JsonDocument.Parse("{\"step\":" + StringConverter.Clean(data) + "}").RootElement;
 
-                StringToListConverter _converter = new()
+                StringToListConverter _listConverter = new()
                 {
                     SplitOptions = StringSplitOptions.TrimEntries,
                     Separator = ","
@@ -594,7 +593,7 @@ namespace Stoercode.GUI
                             {
                                 if (element.GetProperty("name").ToString().StartsWith("dropdownoption"))
                                 {
-                                    _commaList = _converter.ConvertFrom(element.GetProperty("val").ToString(), null, null).ToList();
+                                    _commaList = _listConverter.ConvertFrom(element.GetProperty("val").ToString(), null, null).ToList();
                                     break;
                                 }
                             }
@@ -609,11 +608,11 @@ namespace Stoercode.GUI
 
             foreach (string _entry in _commaList)
             {
-                DropDownEntry _entries = new()
+                DropDownEntry _dropDownEntry = new()
                 {
                     Name = _entry
                 };
-                DropDownData.Add(_entries);
+                DropDownData.Add(_dropDownEntry);
             }
         }
 
@@ -764,8 +763,7 @@ namespace Stoercode.GUI
 
                 // Save or override results in memory
                 int _index = -1;
-                TestResult _suchResult = new();
-                _suchResult = TestReport.FirstOrDefault(x => x.wpID == _wartungsplanInfo.GetWartungsplanId() && x.taskID == ActualTask.ID && x.sortID == ActualTask.SortID);
+                TestResult _suchResult = TestReport.FirstOrDefault(x => x.wpID == _wartungsplanInfo.GetWartungsplanId() && x.taskID == ActualTask.ID && x.sortID == ActualTask.SortID);
                 if (_suchResult != null) { _index = TestReport.IndexOf(_suchResult); }
                 if (_index != -1) { TestReport[_index] = _result; }
                 else { TestReport.Add(_result); }
