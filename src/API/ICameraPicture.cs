@@ -52,6 +52,6 @@ namespace Stoercode.API
 
         bool GetIsMediaPickerNotInProgress();
 
-        void SetIsMediaPickerNotInProgress(bool isNotInProgress);
+        void SetIsMediaPickerNotInProgress(bool isInProgress);
     }
 }

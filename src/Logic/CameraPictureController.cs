@@ -506,9 +506,9 @@ public partial class CameraPictureController : BaseViewModel, ICameraPicture
         return _mediaPickerNotInProgress;
     }
 
-    public void SetIsMediaPickerNotInProgress(bool isNotInProgress)
+    public void SetIsMediaPickerNotInProgress(bool isInProgress)
     {
-        _mediaPickerNotInProgress = isNotInProgress;
+        _mediaPickerNotInProgress = isInProgress;
     }
 
     public void ClearContentAndSetInfosToSend()
