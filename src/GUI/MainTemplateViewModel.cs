@@ -276,9 +276,9 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
             IsBusy = true;
             if (DeviceInfo.Platform.Equals(DevicePlatform.Android))
             {
-                Picker icon = (Picker)obj;
-                icon.Focus();
-                icon.Unfocus();
+                Picker picker = (Picker)obj;
+                picker.Focus();
+                picker.Unfocus();
             }
             else
                 ((Picker)obj).Focus();
@@ -428,13 +428,13 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
     #endregion
     private async Task SearchFilterAsync()
     {
-        if (IsSearchStringNullOrEmpty())
+        if (HasSearchString())
         {
             await RunSearchAsync(NavElement);
         }
     }
 
-    private bool IsSearchStringNullOrEmpty()
+    private bool HasSearchString()
     {
         return SearchString != null && !SearchString.Equals("");
     }
