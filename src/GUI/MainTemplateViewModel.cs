@@ -441,7 +441,6 @@ public partial class MainTemplateViewModel : BaseViewModel, IMainTemplateViewMod
 
     private ImageSource? GetCustomerLogo()
     {
-        _ = _appConstants.Get_DEFAULT_LOGO();
         try
         {
             List<LogoData> logodata = _databaseConnection.GetLocalTable().GetLogoData();
