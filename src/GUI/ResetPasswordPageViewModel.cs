@@ -115,7 +115,7 @@ namespace Stoercode.GUI
                         if (boolValue.GetBoolean())
                         {
                             _rumbleService.RumbleError();
-                            StepsAfterUnsuccessfulLogin();
+                            StepsAfterUnsuccessfulPasswordReset();
                         }
                         else
                         {
@@ -156,7 +156,7 @@ namespace Stoercode.GUI
             await _navigator.NavigateToAsync(INavigator.NavigatableViewModel.Login, false);
         }
 
-        void StepsAfterUnsuccessfulLogin()
+        void StepsAfterUnsuccessfulPasswordReset()
         {
             ShowWrongAccountDataPrompt = true;
             ShowRightAccountDataPrompt = false;
