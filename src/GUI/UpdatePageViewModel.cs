@@ -91,7 +91,7 @@ public partial class UpdatePageViewModel : BaseViewModel
 	{
         MessagingCenter.Subscribe<UpdatePageController, int>(this, "SetDataLoop", (sender,data) =>
         {
-            Loop = (double)(data * 0.01);
+            Loop = data * 0.01;
         });
         MessagingCenter.Subscribe<UpdatePageController, int>(this, "SetDataMax", (sender, data) =>
         {
