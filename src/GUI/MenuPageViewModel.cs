@@ -431,12 +431,10 @@ public partial class MenuPageViewModel : BaseViewModel
         IntervalOfUpdate.Add("Alle 10 Tage");
         IntervalOfUpdate.Add("Alle 30 Tage");
         IntervalOfUpdate.Add("Nie (schlecht)");
-        // SelectedIndex is a long and ElementAt needs an int, hence the string round trip;
         // LoadUpdateDatabaseInterval only yields 0 to 4, so the index stays within the five
         // labels.
         TitlePicker =
-            IntervalOfUpdate.ElementAt(int.Parse(SelectedIndex
-                .ToString())); //Das Title wird verändert, wenn die Picker-Seite geöffnet wird
+            IntervalOfUpdate.ElementAt((int)SelectedIndex); //Das Title wird verändert, wenn die Picker-Seite geöffnet wird
     }
 
     #endregion
