@@ -95,14 +95,12 @@ namespace Stoercode.GUI
             InitializeSubscriptions();
             InitializeParamerters();
             InitializeRoutine();
-            return;
         }
 
         void InitializeSubscriptions()
         {
             RecorderPlayerSubscriptions();
             CameraPictureSubscriptions();
-            return;
         }
 
         void RecorderPlayerSubscriptions()
@@ -128,7 +126,6 @@ namespace Stoercode.GUI
             MessagingCenter.Subscribe<RecorderPlayerController, string>(
                 this, "SetTimeRecorded", (sender, data) => { TimeRecorded = data; });
 #pragma warning restore CA1416 // Validate platform compatibility
-            return;
         }
 
         void CameraPictureSubscriptions()
@@ -200,7 +197,6 @@ namespace Stoercode.GUI
             // removes it under the same RecorderPlayerController sender and byte[] argument types.
             MessagingCenter.Subscribe<RecorderPlayerController, byte[]>(
                 this, "SetVoiceRecording", (sender, data) => { VoiceRecording = data; });
-            return;
         }
 
         /// <summary>
@@ -239,7 +235,6 @@ namespace Stoercode.GUI
             ColorPlayButton = _appConstants.Get_COLOR_STOERCODE_ORANGE();
             ColorStopButton = _appConstants.Get_COLOR_STOERCODE_DARK();
             RecordButtonIcon = _appConstants.Get_RECORD_ICON_RECORDING();
-            return;
         }
 
         void InitializeRoutine()
@@ -249,7 +244,6 @@ namespace Stoercode.GUI
             // camera service is cleared and prepared right after.
             MessagingCenter.Send(this, "CheckForNotSendMails", "");
             _cameraPicture.ClearContentAndSetInfosToSend();
-            return;
         }
 
         #endregion Initialize
