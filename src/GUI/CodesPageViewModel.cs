@@ -592,16 +592,15 @@ namespace Stoercode.GUI
         bool IsBemerkungTextEmpty() => string.IsNullOrEmpty(BemerkungText);
 
         /// <summary>
-        /// Each slot gets an ImageSource built through the implicit string conversion, which the
-        /// explicit cast invokes, rather than null.
+        /// Each slot gets an ImageSource built through the implicit string conversion, rather than null.
         /// </summary>
         void ResetAllImages()
         {
-            FilePath1 = (ImageSource)"";
-            FilePath2 = (ImageSource)"";
-            FilePath3 = (ImageSource)"";
-            FilePath4 = (ImageSource)"";
-            FilePath5 = (ImageSource)"";
+            FilePath1 = "";
+            FilePath2 = "";
+            FilePath3 = "";
+            FilePath4 = "";
+            FilePath5 = "";
         }
     }
 }
