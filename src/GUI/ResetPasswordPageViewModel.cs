@@ -110,9 +110,9 @@ namespace Stoercode.GUI
                 using HttpResponseMessage response = await PostToServerAsync(postData);
                 using JsonDocument jsonObject = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
                 if (jsonObject.RootElement.ValueKind is JsonValueKind.Object)
-                    if (jsonObject.RootElement.TryGetProperty("error", out JsonElement boolValue))
+                    if (jsonObject.RootElement.TryGetProperty("error", out JsonElement error))
                     {
-                        if (boolValue.GetBoolean())
+                        if (error.GetBoolean())
                         {
                             _rumbleService.RumbleError();
                             StepsAfterUnsuccessfulPasswordReset();
