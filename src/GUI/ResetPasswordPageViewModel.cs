@@ -110,12 +110,12 @@ namespace Stoercode.GUI
                 using HttpResponseMessage response = await PostToServerAsync(postData);
                 using JsonDocument jsonObject = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
                 if (jsonObject.RootElement.ValueKind is JsonValueKind.Object)
-                    if (jsonObject.RootElement.TryGetProperty("error", out JsonElement boolValue))
+                    if (jsonObject.RootElement.TryGetProperty("error", out JsonElement error))
                     {
-                        if (boolValue.GetBoolean())
+                        if (error.GetBoolean())
                         {
                             _rumbleService.RumbleError();
-                            StepsAfterUnsuccessfulLogin();
+                            StepsAfterUnsuccessfulPasswordReset();
                         }
                         else
                         {
@@ -156,7 +156,7 @@ namespace Stoercode.GUI
             await _navigator.NavigateToAsync(INavigator.NavigatableViewModel.Login, false);
         }
 
-        void StepsAfterUnsuccessfulLogin()
+        void StepsAfterUnsuccessfulPasswordReset()
         {
             ShowWrongAccountDataPrompt = true;
             ShowRightAccountDataPrompt = false;
